@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using JsonFx.Json;
 
 public partial class S3D_buildlist : MonoBehaviour {
 	
@@ -406,6 +405,190 @@ public partial class S3D_buildlist : MonoBehaviour {
                 rocket_anim3_available = true;
                 Globals.Instance.currRocketStage = 2;
             }
+        }
+    }
+
+    // The Delta II Heavy's stage-1 exhaust: the initial thrusters under Delta_Thruster and the
+    // thrusters of the six boosters that burn from the pad (04 to 06 light at stage 2).
+    static readonly string[] DIIH_InitialThrusters = { "Thruster (solid_01)", "Thruster (solid_02)", "Thruster (solid_03)", "Thruster (solid_07)", "Thruster (solid_08)", "Thruster (solid_09)", "Thruster (center)" };
+    static readonly string[] DIIH_PadBoosters = { "solid_01", "solid_02", "solid_03", "solid_07", "solid_08", "solid_09" };
+
+    /// <summary>
+    /// Stage 1 of the Delta II Heavy, as DII_Stage1ParticleControlFWD does it for the Delta II:
+    /// smoke in the tunnel and at the gantry, the initial thrusters light, the gantry folds away and
+    /// the pad boosters' thrusters light. The initial thrusters burn on until the stage 2 trigger
+    /// fades them.
+    /// </summary>
+    public IEnumerator DIIH_Stage1ParticleControlFWD(GameObject go, float speedFactor)
+    {
+        go.transform.Find("Delta_Tunnel Smoke").Find("tunnel fire").gameObject.SetActive(false);
+        addOncetoIgnoreChildrenList("tunnel fire");
+        go.transform.Find("Delta_Gantry Collider").gameObject.SetActive(false);
+        addOncetoIgnoreChildrenList("Delta_Gantry Collider");
+        go.transform.Find("Delta_Thruster Collider").gameObject.SetActive(false);
+        addOncetoIgnoreChildrenList("Delta_Thruster Collider");
+        go.transform.Find("_root").Find("stage_02").Find("Delta-K thruster").gameObject.SetActive(false);
+        addOncetoIgnoreChildrenList("Delta-K thruster");
+
+        Debug.Log("#########  DIIH_Stage1ParticleControlFWD");
+        go.transform.Find("Delta_Tunnel Smoke").gameObject.SetActive(true);
+        removeAllfromIgnoreChildrenList("Delta_Tunnel Smoke");
+        yield return new WaitForSeconds(4.5f);
+        go.transform.Find("Delta_Gantry Smoke").gameObject.SetActive(true);
+        removeAllfromIgnoreChildrenList("Delta_Gantry Smoke");
+
+        yield return new WaitForSeconds(1.0f);
+        go.transform.Find("Delta_Tunnel Smoke").Find("tunnel fire").gameObject.SetActive(true);
+        removeAllfromIgnoreChildrenList("tunnel fire");
+        removeAllfromIgnoreChildrenList("Delta_Thruster");
+        removeAllfromIgnoreChildrenList("fire smoke");
+        removeAllfromIgnoreChildrenList("white smoke");
+        removeAllfromIgnoreChildrenList("Orange Outer");
+        Transform initialThrusters = go.transform.Find("_root").Find("Delta_Thruster").Find("Initial Thrusters");
+        foreach (string thruster in DIIH_InitialThrusters)
+        {
+            removeAllfromIgnoreChildrenList(thruster);
+            initialThrusters.Find(thruster).gameObject.SetActive(true);
+            initialThrusters.Find(thruster).Find("Orange Outer").gameObject.SetActive(true);
+            initialThrusters.Find(thruster).Find("Thruster Smoke").Find("fire smoke").gameObject.SetActive(true);
+            initialThrusters.Find(thruster).Find("Thruster Smoke").Find("white smoke").gameObject.SetActive(true);
+        }
+        go.transform.Find("Delta_Thruster Collider").localPosition = new Vector3(0, -82f, 0);
+
+        yield return new WaitForSeconds(2.16f);
+
+        float gantryFadeTime = 1.66f;
+        StartCoroutine(fadeParticleSystemChildren(go.transform.Find("Delta_Gantry Smoke").gameObject, 1, 0, .9f * gantryFadeTime));
+        StartCoroutine(fadeParticleSystemChildren(go.transform.Find("Delta_Tunnel Smoke").gameObject, 1, 0, .9f * gantryFadeTime));
+        StartCoroutine(fadeSingleParticleSystem(go.transform.Find("Delta_Tunnel Smoke").Find("tunnel fire").gameObject, 1, 0, .9f * gantryFadeTime));
+        StartCoroutine(fadeChildren(go.transform.Find("Gantry_Messenger").gameObject, 1, 0, .9f * gantryFadeTime));
+        StartCoroutine(rotateHoses(go.transform.Find("Gantry_Messenger").Find("hose_01").gameObject, gantryFadeTime, 60));
+        StartCoroutine(moveRocket(go.transform.Find("Gantry_Messenger").gameObject, new Vector3(0, -5f, 0), gantryFadeTime));
+
+        yield return new WaitForSeconds(gantryFadeTime);
+        go.transform.Find("Gantry_Messenger").gameObject.SetActive(false);
+        addOncetoIgnoreChildrenList("Gantry_Messenger");
+        StartCoroutine(rocketAnimButtonResetTimer(5.1f, true));
+        StartCoroutine(rotateRocketModelAboutLocalY(go, 5f, 0f, 10f, true));
+
+        yield return new WaitForSeconds(0.4f);
+        foreach (string booster in DIIH_PadBoosters)
+        {
+            go.transform.Find("_root").Find("stage_01").Find(booster).Find("Delta_" + booster + " thruster").gameObject.SetActive(true);
+            removeAllfromIgnoreChildrenList("Delta_" + booster + " thruster");
+        }
+
+        Debug.Log("rocket_anim1_out = true;");
+        rocket_anim1_out = true;
+        rocket_anim1_available = true;
+        rocket_anim2_available = true;
+        rocket_anim3_available = false;
+        rocket_anim4_available = false;
+        rocket_anim5_available = false;
+
+        Globals.Instance.currRocketStage = 1;
+    }
+
+    /// <summary>
+    /// Back to the pad from stage 1, as DII_Stage1ParticleControlREV does it for the Delta II:
+    /// the exhaust goes out, the model turns back and the gantry returns. Every delay is divided
+    /// by speedFactor.
+    /// </summary>
+    public IEnumerator DIIH_Stage1ParticleControlREV(GameObject go, float speedFactor)
+    {
+        Debug.Log("^%^%^%^%^%^%^% DIIH Particle Control REV  -- speedFactor: " + speedFactor);
+
+        ReverseCustomAnim = false;
+        PreviousCustomBtn = false;
+        resetRocketAnim = false;
+
+        addOncetoIgnoreChildrenList("Delta_Tunnel Smoke");
+        addOncetoIgnoreChildrenList("tunnel fire");
+        addOncetoIgnoreChildrenList("Delta_Gantry Smoke");
+        addOncetoIgnoreChildrenList("Orange Outer");
+        addOncetoIgnoreChildrenList("fire smoke");
+        addOncetoIgnoreChildrenList("white smoke");
+        go.transform.Find("Delta_Tunnel Smoke").gameObject.SetActive(false);
+        go.transform.Find("Delta_Gantry Smoke").gameObject.SetActive(false);
+
+        foreach (string booster in DIIH_PadBoosters)
+        {
+            addOncetoIgnoreChildrenList("Delta_" + booster + " thruster");
+            go.transform.Find("_root").Find("stage_01").Find(booster).Find("Delta_" + booster + " thruster").gameObject.SetActive(false);
+        }
+        Transform initialThrusters = go.transform.Find("_root").Find("Delta_Thruster").Find("Initial Thrusters");
+        foreach (string thruster in DIIH_InitialThrusters)
+        {
+            addOncetoIgnoreChildrenList(thruster);
+            initialThrusters.Find(thruster).gameObject.SetActive(false);
+        }
+
+        StartCoroutine(rocketAnimButtonResetTimer((4.85f / speedFactor), false));
+        StartCoroutine(rotateRocketModelAboutLocalY(go, (5f / speedFactor), 10f, 0.3f, false));
+
+        rocket_anim1_out = false;
+        rocket_anim1_available = true;
+        rocket_anim2_available = false;
+        rocket_anim3_available = false;
+        rocket_anim4_available = false;
+        Globals.Instance.currRocketStage = 0;
+
+        yield return new WaitForSeconds(2.16f / speedFactor);
+
+        StartCoroutine(moveRocket(go.transform.Find("Gantry_Messenger").gameObject, new Vector3(0f, 5f, 0f), (1f / speedFactor)));
+        go.transform.Find("Gantry_Messenger").Find("hose_01").localRotation = Quaternion.Euler(new Vector3(0, 0, -60));
+
+        yield return new WaitForSeconds((3.8f / speedFactor));
+        go.transform.Find("Gantry_Messenger").gameObject.SetActive(true);
+        removeAllfromIgnoreChildrenList("Gantry_Messenger");
+
+        StartCoroutine(fadeChildren(go.transform.Find("Gantry_Messenger").gameObject, 0f, 1f, 0.2f));
+        resetDeltaIIHeavyStage1ParticleFades(go);
+
+        yield return new WaitForSeconds((0.2f / speedFactor));
+        go.transform.Find("Delta_Thruster Collider").localPosition = new Vector3(0, -21.3f, 0);
+    }
+
+    /// <summary>
+    /// Puts the Delta II Heavy's stage-1 exhaust back as it is on the pad, as
+    /// resetDeltaIIStage1ParticleFades does for the Delta II: the initial thrusters off, and the
+    /// smoke and flames with their full alpha curves for the next launch.
+    /// </summary>
+    public void resetDeltaIIHeavyStage1ParticleFades(GameObject go)
+    {
+        GradientAlphaKey[] smokePuffsGradient = new GradientAlphaKey[2];
+        smokePuffsGradient[0] = new GradientAlphaKey(1f, 0.709f);
+        smokePuffsGradient[1] = new GradientAlphaKey(0f, 1f);
+        GradientAlphaKey[] smokeFadingGradient = new GradientAlphaKey[2];
+        smokeFadingGradient[0] = new GradientAlphaKey(1f, 0f);
+        smokeFadingGradient[1] = new GradientAlphaKey(0f, 1f);
+        Transform DIIHTunnelSmoke = go.transform.Find("Delta_Tunnel Smoke");
+        setSingleParticleSystemAlphaColorKeys(DIIHTunnelSmoke.Find("white smoke").gameObject, smokePuffsGradient);
+        setSingleParticleSystemAlphaColorKeys(DIIHTunnelSmoke.Find("black smoke").gameObject, smokeFadingGradient);
+        setSingleParticleSystemAlphaColorKeys(DIIHTunnelSmoke.Find("tunnel fire").gameObject, smokePuffsGradient);
+
+        GradientAlphaKey[] thrusterGradient = new GradientAlphaKey[3];
+        thrusterGradient[0] = new GradientAlphaKey(1f, 0f);
+        thrusterGradient[1] = new GradientAlphaKey(1f, 0.691f);
+        thrusterGradient[2] = new GradientAlphaKey(0f, 0.9f);
+        GradientAlphaKey[] thrusterSmokeGradient = new GradientAlphaKey[2];
+        thrusterSmokeGradient[0] = new GradientAlphaKey(1f, 0.015f);
+        thrusterSmokeGradient[1] = new GradientAlphaKey(0f, 0.897f);
+        GradientAlphaKey[] thrusterSmokeWhiteSubGradient = new GradientAlphaKey[2];
+        thrusterSmokeWhiteSubGradient[0] = new GradientAlphaKey(1f, 0.709f);
+        thrusterSmokeWhiteSubGradient[1] = new GradientAlphaKey(0f, 1f);
+
+        addOncetoIgnoreChildrenList("Orange Outer");
+        addOncetoIgnoreChildrenList("fire smoke");
+        addOncetoIgnoreChildrenList("white smoke");
+        Transform initialThrusters = go.transform.Find("_root").Find("Delta_Thruster").Find("Initial Thrusters");
+        foreach (string thruster in DIIH_InitialThrusters)
+        {
+            Transform t = initialThrusters.Find(thruster);
+            t.gameObject.SetActive(false);
+            setSingleParticleSystemAlphaColorKeys(t.Find("Orange Outer").gameObject, thrusterGradient);
+            setSingleParticleSystemAlphaColorKeys(t.Find("Thruster Smoke").Find("fire smoke").gameObject, thrusterSmokeGradient);
+            setSingleParticleSystemAlphaColorKeys(t.Find("Thruster Smoke").Find("white smoke").gameObject, thrusterSmokeWhiteSubGradient);
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using EasyJSON;
@@ -509,6 +508,32 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 		((Button)root.Find("btn_close").GetComponent("Button")).interactable = true;
 
+	}
+
+	/// <summary>
+	/// Offers the Reset button of the animation menu once the clip that is starting has played
+	/// out.
+	/// </summary>
+	public IEnumerator displayResetButton() {
+		yield return null;
+		while (animat != null && animat.isPlaying) {
+			yield return null;
+		}
+		setResetButton(true);
+	}
+
+	public void hideResetButton() {
+		setResetButton(false);
+	}
+
+	// The Reset button's label is a Text, dimmed while the button is not usable.
+	void setResetButton(bool usable) {
+		Transform resetBtn = animPanelBtnList == null ? null : animPanelBtnList.Find("btn_Reset");
+		if (resetBtn == null) {
+			return;
+		}
+		((Button)resetBtn.GetComponent("Button")).interactable = usable;
+		((Text)resetBtn.FindChild("wrapper").FindChild("img_wrapper").Find("Text").GetComponent("Text")).color = usable ? activeColor : inactiveColor;
 	}
 
     public void disableMERButtons()

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds the per-rocket, per-stage launch setup used when a model is placed on the tracked target.
 /// </summary>
-public class S3D_buildlist : MonoBehaviour {
+public partial class S3D_buildlist : MonoBehaviour {
 
     #region Start_routines
 

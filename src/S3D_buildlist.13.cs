@@ -291,4 +291,36 @@ public partial class S3D_buildlist : MonoBehaviour
 
 	}
 
+
+	/// <summary>
+	/// Shows or hides the prompt to point the camera at the marker.
+	/// </summary>
+	public void markerMessageDisplay(bool display){
+		markerMessage.SetActive(display);
+	}
+
+	/// <summary>
+	/// Shows or hides the note on the MER model that it must be unstowed first.
+	/// </summary>
+	public void merMessageDisplay(bool display){
+		merMessage.SetActive(display);
+	}
+
+	/// <summary>
+	/// The camera flash after a screenshot: screenFlash shows at full strength and fades out over
+	/// flashDuration seconds.
+	/// </summary>
+	public IEnumerator takeScreenShot(){
+		CanvasGroup flash = screenFlash.GetComponent<CanvasGroup>();
+		flashScreen = true;
+		flashTimeLerped = 0.0f;
+		flash.alpha = 1;
+		while (flashTimeLerped < flashDuration) {
+			yield return null;
+			flashTimeLerped += Time.deltaTime;
+			flash.alpha = Mathf.Lerp(1.0f, 0.0f, flashTimeLerped / flashDuration);
+		}
+		flashScreen = false;
+	}
+
 }

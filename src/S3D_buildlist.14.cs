@@ -681,4 +681,13 @@ public partial class S3D_buildlist : MonoBehaviour {
     }
 
 
+
+    /// <summary>
+    /// Puts the AR camera back where it stood before manual mode moved and turned it.
+    /// </summary>
+    public void resetManualMode()
+    {
+        mainCamera.transform.position = ARCamInitPositiion;
+        mainCamera.transform.rotation = ARCamInitRotation;
+    }
 }

@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using EasyJSON;
-using JsonFx.Json;
 
 public partial class S3D_buildlist: MonoBehaviour {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MiniJSON;
-using EasyJson;
 using Vuforia;
 
 #pragma warning disable 0219

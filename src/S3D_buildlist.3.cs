@@ -1,4 +1,5 @@
 using UnityEngine;
+using EasyJSON;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -233,6 +234,22 @@ public partial class S3D_buildlist : MonoBehaviour {
 		}
 		
 		return null;
+	}
+
+	/// <summary>
+	/// Makes a texture of the given size for an icon's SVG document, cleared to clearColor. The SVG
+	/// renderer draws the document over it.
+	/// </summary>
+	public Texture2D DrawSVG(string svgDocument, int width, int height, Color clearColor, bool antialiased)
+	{
+		Texture2D texture = new Texture2D(width, height, TextureFormat.RGBA32, false);
+		Color[] pixels = new Color[width * height];
+		for (int i = 0; i < pixels.Length; i++) {
+			pixels[i] = clearColor;
+		}
+		texture.SetPixels(pixels);
+		texture.Apply();
+		return texture;
 	}
 
 	/// <summary>

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using JsonFx.Json;
 using Vuforia;
 using EasyJSON;
 

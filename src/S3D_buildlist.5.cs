@@ -1,9 +1,8 @@
 using System;
 using UnityEngine;
+using EasyJSON;
 using Vuforia;
 using System.IO;
-using SimpleJSON;
-using JsonFx.Json;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
@@ -423,5 +422,28 @@ public partial class S3D_buildlist : MonoBehaviour {
 		Debug.Log ("spacecraftData.GetField (\"model\")" + spacecraftData.GetField ("model"));
 		Debug.Log ("<>Model: " + modelLoaded.name + "<>Rot: " + Quaternion.Euler(jsonObjectToVector3(spacecraftData.GetField ("local_rotation"))) + "<>Scale: " + jsonObjectToVector3(spacecraftData.GetField ("local_scale")) + "<>Pos: " + jsonObjectToVector3(spacecraftData.GetField ("local_position")));
 	}  // end adjustscale
+
+
+	/// <summary>
+	/// The AR camera has started: its video shows in the viewer only, not behind the menus.
+	/// </summary>
+	void OnVuforiaStarted(){
+		if (Globals.Instance.currMode == "Scene") {
+			enableARvideo ();
+		} else {
+			disableARvideo ();
+		}
+	}
+
+	/// <summary>
+	/// The app was paused or resumed: the camera video stops with it and comes back as at start.
+	/// </summary>
+	void OnPaused(bool paused){
+		if (paused) {
+			disableARvideo ();
+		} else {
+			OnVuforiaStarted ();
+		}
+	}
 
 }

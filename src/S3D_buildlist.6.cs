@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Vuforia;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using System.Xml.Serialization;
 using EasyJSON;
 

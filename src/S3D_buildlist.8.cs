@@ -1,4 +1,5 @@
 using UnityEngine;
+using EasyJSON;
 using UnityEngine.UI;
 using System;
 using System.Collections;
@@ -316,6 +317,18 @@ public partial class S3D_buildlist : MonoBehaviour {
 		}	
 	}
 	
+	/// <summary>
+	/// A model with no animations: the animation menu and the button that opens it are hidden.
+	/// </summary>
+	public void disableAnimMenuPanel(){
+		animPanel.GetComponent<CanvasGroup>().alpha = 0;
+		animPanel.GetComponent<CanvasGroup>().interactable = false;
+		animPanel.GetComponent<CanvasGroup>().blocksRaycasts = false;
+		animPanelLaunchBtn.GetComponent<CanvasGroup>().alpha = 0;
+		animPanelLaunchBtn.GetComponent<CanvasGroup>().interactable = false;
+		animPanelLaunchBtn.GetComponent<CanvasGroup>().blocksRaycasts = false;
+	}
+
 	public void configureAnimationGUIPanel(){
 		JSONObject animations = spacecraftData.GetField("animations");
 		string animationType = spacecraftData.GetField("animationType").str;

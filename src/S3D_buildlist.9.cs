@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using EasyJSON;
 using UnityEngine.UI;
-using JsonFx.Json;
 
 public partial class S3D_buildlist : MonoBehaviour {
 

@@ -1,13 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using JsonFx.Json;
 using EasyJSON;
 
 using UnityEngine;
 using UnityEngine.UI;
 using System.Security.Cryptography;
-using UnityEngine.SceneManagement;
 using Vuforia;
 
 public partial class S3D_buildlist : MonoBehaviour {
@@ -181,8 +179,6 @@ public partial class S3D_buildlist : MonoBehaviour {
 	private Light mainFillLight_2;
 	private Light mainFillLight_3;
 	
-	private GameObject lightSet_Top;
-	private GameObject lightSet_Bottom;
 	
 	private bool flashScreen = false;
 	public GameObject screenFlash; 

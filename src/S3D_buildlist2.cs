@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Linq;
 using UnityEngine.UI;
-using JsonFx.Json;
-using UnityEngine.SceneManagement;
 using EasyJSON;
 using Vuforia;
 
@@ -274,6 +272,31 @@ public partial class S3D_buildlist : MonoBehaviour
         Globals.Instance.currMode = "Info";
         // The info screen turns off the AR camera video.
         disableARvideo();
+    }
+
+    /// <summary>
+    /// Shows the camera's video behind the model: the AR background and the camera image, with the
+    /// camera running.
+    /// </summary>
+    public void enableARvideo() {
+        if (webCamTexture == null) {
+            webCamTexture = new WebCamTexture();
+        }
+        imgCam.texture = webCamTexture;
+        imgCam.enabled = true;
+        webCamTexture.Play();
+        AR_backgroundPlane.SetActive(true);
+    }
+
+    /// <summary>
+    /// Hides the camera's video behind the menus and stops the camera.
+    /// </summary>
+    public void disableARvideo() {
+        if (webCamTexture != null) {
+            webCamTexture.Stop();
+        }
+        imgCam.enabled = false;
+        AR_backgroundPlane.SetActive(false);
     }
 
     public void markerOptionTextCtrl () {

@@ -1,0 +1,203 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Vuforia;
+
+/// <summary>
+/// Stands in for loading the app's one scene: it makes, in code, the bare objects that the
+/// scripts look up by name or through inspector fields, with the components the scripts read,
+/// and puts the project's components on them as the scene does. The example and the tests load
+/// it the same way.
+/// </summary>
+public static class AppScene
+{
+    static GameObject canvas;
+
+    // The folder that holds Resources (src/), found from where the program runs.
+    public static string FindDataPath()
+    {
+        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+            if (File.Exists(Path.Combine(d.FullName, "src", "Resources", "S3D_Manifest.json"))) return Path.Combine(d.FullName, "src");
+        throw new DirectoryNotFoundException("src/Resources not found above " + AppContext.BaseDirectory);
+    }
+
+    /// <summary>
+    /// A fresh start of the app: empties the engine, points the player's folders at dataPath
+    /// and persistentDataPath, and loads the scene. Answers MainBrain's script.
+    /// </summary>
+    public static S3D_buildlist Load(string dataPath, string persistentDataPath)
+    {
+        Engine.Reset();
+        Globals.Instance = new Globals();
+        MenuManager.Instance = null;
+        TouchKit.removeAllGestureRecognizers();
+        VuforiaBehaviour.Instance.Clear();
+        Application.dataPath = dataPath;
+        Application.persistentDataPath = persistentDataPath;
+        Application.temporaryCachePath = Path.Combine(persistentDataPath, "cache");
+        Directory.CreateDirectory(persistentDataPath);
+        S3D_buildlist brain = null;
+        Engine.LoadScene(() => brain = Build());
+        return brain;
+    }
+
+    // Makes the object at a path of names, with the parents it lacks, and adds components.
+    static GameObject Obj(GameObject root, string path, params Type[] components)
+    {
+        Transform t = root.transform;
+        foreach (string name in path.Split('/'))
+        {
+            Transform child = t.Find(name);
+            if (child == null)
+            {
+                GameObject go = new GameObject(name);
+                go.transform.SetParent(t, false);
+                child = go.transform;
+            }
+            t = child;
+        }
+        foreach (Type c in components)
+            if (t.GetComponent(c) == null) t.gameObject.AddComponent(c);
+        return t.gameObject;
+    }
+
+    static GameObject Ui(string path, params Type[] components)
+    {
+        GameObject go = Obj(canvas, path, components);
+        for (Transform t = go.transform; t != canvas.transform; t = t.parent)
+            if (!(t is RectTransform)) t.gameObject.AddComponent<RectTransform>();
+        return go;
+    }
+
+    static GameObject Root(string name, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        foreach (Type c in components) go.AddComponent(c);
+        return go;
+    }
+
+    static readonly Type CG = typeof(CanvasGroup), TXT = typeof(Text), IMG = typeof(Image), BTN = typeof(Button), RT = typeof(RectTransform);
+
+    static S3D_buildlist Build()
+    {
+        // The AR camera, its zoom camera, the lights and the image targets.
+        GameObject arCamera = Root("ARCamera", typeof(Camera));
+        Obj(arCamera, "Camera", typeof(Camera));
+        foreach (string light in new[] { "MainLight", "ManualLight", "DirectLight_Fill_1", "DirectLight_Fill_2", "DirectLight_Fill_3" })
+            Root(light, typeof(Light));
+        GameObject top = Root("Lights_pointDown");
+        for (int i = 1; i <= 4; i++) Obj(top, "AR_topLight_" + i, typeof(Light));
+        GameObject bottom = Root("Lights_pointUp");
+        for (int i = 1; i <= 5; i++) Obj(bottom, "AR_bottomLight_" + i, typeof(Light));
+        Root("ShadowPlane", typeof(MeshRenderer));
+        GameObject backgroundPlane = Root("BackgroundPlane", typeof(MeshRenderer));
+
+        string[][] targets = {
+            new[] { "s3d_defaultTarget", "spacecraft3d", "" },
+            new[] { "s3d_mavenTarget", "maven", "MAVEN" },
+            new[] { "s3d_odysseyTarget", "odyssey", "MarsOdyssey" },
+            new[] { "s3d_mroTarget", "mro", "MRO" },
+            new[] { "s3d_descentTarget", "descent", "Descent" },
+            new[] { "s3d_roverTarget", "curiosity_rover_scaled", "Rover" },
+        };
+        foreach (string[] t in targets)
+        {
+            GameObject target = Root(t[0]);
+            ImageTargetBehaviour tracker = target.AddComponent<ImageTargetBehaviour>();
+            tracker.mTrackableName = t[1];
+            myModelInstantiator instantiator = target.AddComponent<myModelInstantiator>();
+            instantiator.trackableName = t[1];
+            instantiator.trackTarget = target;
+            instantiator.trackedModel = t[2];
+            if (t[0] == "s3d_defaultTarget")
+            {
+                target.AddComponent<manualModelCtrl>();
+                Obj(target, "rockets_T");
+                Obj(target, "rover_wrapper");
+            }
+            if (t[0] == "s3d_roverTarget") Obj(target, "rover_wrapper");
+        }
+        GameObject manualT = Root("Manual_Mode_T");
+        GameObject manualR = Obj(manualT, "Manual_Mode_R");
+
+        GameObject eventSystem = Root("EventSystem", typeof(EventSystem));
+
+        // The UI.
+        canvas = Root("Canvas", RT);
+        Ui("bg_wrapper/bg_image", IMG);
+        Ui("home_gradient", IMG);
+        Ui("home_brand", IMG);
+        Ui("txt_debug", TXT);
+        Ui("getTXT", TXT);
+        GameObject mainMenu = Ui("main_menu", CG, typeof(Menu));
+        GameObject vFooter = Ui("main_menu/nav_panel/footer_V", CG);
+        Ui("main_menu/nav_panel/footer_V/btn_selectspacecraft/Text", TXT);
+        Ui("main_menu/nav_panel/footer_V/btn_getMarker/Text", TXT);
+        GameObject hFooter = Ui("main_menu/nav_panel/footer_H", CG);
+        Ui("main_menu/nav_panel/footer_H/btn_selectspacecraft_2/Text", TXT);
+
+        GameObject selectMenu = Ui("select_spacecraft", CG, typeof(Menu));
+        Ui("select_spacecraft/select_panel/Header", RT);
+        Ui("select_spacecraft/select_panel/Header/btn_back", BTN, typeof(checkSelectedCategory));
+        Ui("select_spacecraft/select_panel/select_background", IMG);
+        Ui("select_spacecraft/select_panel/select_background/header_bg", IMG);
+        Ui("select_spacecraft/select_panel/select_background/txt_header/Text", TXT);
+        Ui("select_spacecraft/select_panel/list_mask/spacecraft_list", typeof(VerticalLayoutGroup));
+        Ui("select_spacecraft/select_panel/downloadall_panel", CG);
+        Ui("select_spacecraft/select_panel/downloadall_panel/btn_download", BTN, typeof(AddBtnTrigger));
+
+        GameObject sceneMenu = Ui("generic_scene", CG, typeof(Menu));
+        GameObject scenePanel = Ui("generic_scene/scene_panel", RT);
+        Ui("generic_scene/scene_panel/animation_menu", CG);
+        Ui("generic_scene/scene_panel/animation_menu/btn_close", BTN, IMG);
+        Ui("generic_scene/scene_panel/scale_menu", CG);
+        Ui("generic_scene/scene_panel/scene_menu", CG);
+        Ui("generic_scene/scene_panel/btn_animationMenu", CG, BTN);
+        GameObject alert = Ui("generic_scene/ALERT_inManualMode", CG, typeof(toggleManualAlert));
+        alert.GetComponent<toggleManualAlert>().ManualModeAlert = alert;
+        GameObject chevron = Ui("generic_scene/chevron", IMG);
+        GameObject markerMessage = Ui("generic_scene/marker_message", TXT);
+        Ui("generic_scene/mer_message", TXT);
+        GameObject flash = Ui("generic_scene/screen_flash", CG, IMG);
+        GameObject camImage = Ui("generic_scene/camera_image", typeof(RawImage));
+        Ui("generic_scene/btn_snapshot", BTN, typeof(screenCapture));
+        GameObject sceneInfo = Ui("generic_scene/info_panel", CG);
+
+        GameObject mainBrain = Root("MainBrain");
+        Root("TrackableList", typeof(TrackableList));
+        GameObject menuManager = Root("MenuManager", typeof(MenuManager));
+        menuManager.GetComponent<MenuManager>().CurrentMenu = mainMenu.GetComponent<Menu>();
+
+        S3D_buildlist brain = mainBrain.AddComponent<S3D_buildlist>();
+        brain.homeVFooter = vFooter;
+        brain.homeHFooter = hFooter;
+        brain.homeGradient = GameObject.Find("home_gradient");
+        brain.homeBrand = GameObject.Find("home_brand");
+        brain.markerMessage = markerMessage;
+        brain.rocket_T = GameObject.Find("rockets_T");
+        brain.manualMode_R = manualR;
+        brain.manualMode_T = manualT;
+        brain.manualAlertPanel = alert;
+        brain.chevron = chevron;
+        brain.screenFlash = flash;
+        brain.imgCam = camImage.GetComponent<RawImage>();
+        brain.AR_backgroundPlane = backgroundPlane;
+        brain.sceneInfo = sceneInfo;
+        brain.infoInnerPanel = sceneInfo;
+
+        // The buttons' onClick calls, as the scene's inspector sets them.
+        Menu selectSpacecraft = selectMenu.GetComponent<Menu>();
+        foreach (string path in new[] { "main_menu/nav_panel/footer_V/btn_selectspacecraft", "main_menu/nav_panel/footer_H/btn_selectspacecraft_2" })
+        {
+            Button select = Ui(path, BTN).GetComponent<Button>();
+            select.onClick.AddListener(brain.setCategoryMode);
+            select.onClick.AddListener(brain.BuildCategoryList);
+            select.onClick.AddListener(() => MenuManager.Instance.CurrentMenu = selectSpacecraft);
+        }
+        GameObject back = GameObject.Find("btn_back");
+        back.GetComponent<Button>().onClick.AddListener(back.GetComponent<checkSelectedCategory>().checkCategory);
+        return brain;
+    }
+}

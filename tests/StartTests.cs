@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void HomeScreenListsOneItemPerManifestCategoryWithItsCaption()
+    {
+        TestApp.Start();
+        Assert.Equal("Home", Globals.Instance.currMode);
+
+        TestApp.Tap("btn_selectspacecraft");
+
+        JsonElement manifest = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppScene.FindDataPath(), "Resources", "S3D_Manifest.json"))).RootElement;
+        List<string> expected = new List<string>();
+        foreach (JsonElement e in manifest.EnumerateArray())
+        {
+            string line = e.GetProperty("category").GetString() + ": " + e.GetProperty("category_caption").GetString();
+            if (!expected.Any(x => x.StartsWith(e.GetProperty("category").GetString() + ": "))) expected.Add(line);
+        }
+        Transform list = GameObject.Find("spacecraft_list").transform;
+        List<string> shown = new List<string>();
+        foreach (Transform item in list)
+            shown.Add(TestApp.TextOf(item, "title") + ": " + TestApp.TextOf(item, "description"));
+        Assert.Equal(expected, shown);
+        Assert.Equal("Category", Globals.Instance.currMode);
+        TestApp.NoErrors();
+    }
+}
