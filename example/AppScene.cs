@@ -78,6 +78,15 @@ public static class AppScene
         return go;
     }
 
+    // A footer-menu button: its icon and label under wrapper.
+    static GameObject FooterButton(string path)
+    {
+        GameObject b = Ui(path, BTN);
+        Ui(path + "/wrapper/img_wrapper/Image", IMG);
+        Ui(path + "/wrapper/Text", TXT);
+        return b;
+    }
+
     static readonly Type CG = typeof(CanvasGroup), TXT = typeof(Text), IMG = typeof(Image), BTN = typeof(Button), RT = typeof(RectTransform);
 
     static S3D_buildlist Build()
@@ -102,9 +111,10 @@ public static class AppScene
             new[] { "s3d_descentTarget", "descent", "Descent" },
             new[] { "s3d_roverTarget", "curiosity_rover_scaled", "Rover" },
         };
+        GameObject genericScene3d = Root("GenericScene");
         foreach (string[] t in targets)
         {
-            GameObject target = Root(t[0]);
+            GameObject target = Obj(genericScene3d, t[0]);
             ImageTargetBehaviour tracker = target.AddComponent<ImageTargetBehaviour>();
             tracker.mTrackableName = t[1];
             myModelInstantiator instantiator = target.AddComponent<myModelInstantiator>();
@@ -119,7 +129,7 @@ public static class AppScene
             }
             if (t[0] == "s3d_roverTarget") Obj(target, "rover_wrapper");
         }
-        GameObject manualT = Root("Manual_Mode_T");
+        GameObject manualT = Obj(genericScene3d, "Manual_Mode_T");
         GameObject manualR = Obj(manualT, "Manual_Mode_R");
 
         GameObject eventSystem = Root("EventSystem", typeof(EventSystem));
@@ -140,30 +150,48 @@ public static class AppScene
 
         GameObject selectMenu = Ui("select_spacecraft", CG, typeof(Menu));
         Ui("select_spacecraft/select_panel/Header", RT);
-        Ui("select_spacecraft/select_panel/Header/btn_back", BTN, typeof(checkSelectedCategory));
-        Ui("select_spacecraft/select_panel/select_background", IMG);
-        Ui("select_spacecraft/select_panel/select_background/header_bg", IMG);
-        Ui("select_spacecraft/select_panel/select_background/txt_header/Text", TXT);
+        Ui("select_spacecraft/select_panel/Header/select_background", IMG);
+        Ui("select_spacecraft/select_panel/Header/select_background/header_bg", IMG);
+        Ui("select_spacecraft/select_panel/Header/select_background/txt_header/Text", TXT);
+        Ui("select_spacecraft/select_panel/Header/select_background/btn_returnhome", BTN, typeof(checkSelectedCategory));
+        Ui("select_spacecraft/select_panel/Header/select_background/btn_returnhome/Image", IMG);
+        Ui("select_spacecraft/select_panel/list_mask", typeof(ScrollRect));
         Ui("select_spacecraft/select_panel/list_mask/spacecraft_list", typeof(VerticalLayoutGroup));
         Ui("select_spacecraft/select_panel/downloadall_panel", CG);
+        Ui("select_spacecraft/select_panel/downloadall_panel/Text", TXT);
         Ui("select_spacecraft/select_panel/downloadall_panel/btn_download", BTN, typeof(AddBtnTrigger));
+        Ui("select_spacecraft/select_panel/downloadall_panel/btn_download/img_wrapper/icon_itemDownload", IMG);
+        Ui("select_spacecraft/select_panel/downloadall_panel/btn_download/txt_item_size", TXT);
 
-        GameObject sceneMenu = Ui("generic_scene", CG, typeof(Menu));
-        GameObject scenePanel = Ui("generic_scene/scene_panel", RT);
+        // The viewer: its header, the footer menus (scene, animation, scale), the information panel.
+        GameObject genericScene = Ui("generic_scene", CG, typeof(Menu));
+        GameObject sceneInfo = Ui("generic_scene/scene_panel/Header", CG);
+        Ui("generic_scene/scene_panel/Header/background/title_model", TXT);
+        Ui("generic_scene/scene_panel/Header/background/btn_back/Image", IMG);
+        Ui("generic_scene/scene_panel/Header/background/info_model/Image", IMG);
+        GameObject sceneMenu = Ui("generic_scene/scene_panel/scene_menu", CG);
+        foreach (string b in new[] { "btn_animationMenu", "btn_scaleMenu", "btn_flip", "btn_screenshot", "btn_manualMode" })
+            FooterButton("generic_scene/scene_panel/scene_menu/" + b);
+        Ui("generic_scene/scene_panel/scene_menu/btn_animationMenu", CG);
+        Ui("generic_scene/scene_panel/scene_menu/btn_screenshot", typeof(screenCapture));
         Ui("generic_scene/scene_panel/animation_menu", CG);
-        Ui("generic_scene/scene_panel/animation_menu/btn_close", BTN, IMG);
+        FooterButton("generic_scene/scene_panel/animation_menu/btn_close");
         Ui("generic_scene/scene_panel/scale_menu", CG);
-        Ui("generic_scene/scene_panel/scene_menu", CG);
-        Ui("generic_scene/scene_panel/btn_animationMenu", CG, BTN);
+        foreach (string b in new[] { "btn_scaleDown", "btn_scaleUp", "btn_close" })
+            FooterButton("generic_scene/scene_panel/scale_menu/" + b);
         GameObject alert = Ui("generic_scene/ALERT_inManualMode", CG, typeof(toggleManualAlert));
         alert.GetComponent<toggleManualAlert>().ManualModeAlert = alert;
         GameObject chevron = Ui("generic_scene/chevron", IMG);
+        Ui("generic_scene/chevron/Image", IMG);
         GameObject markerMessage = Ui("generic_scene/marker_message", TXT);
         Ui("generic_scene/mer_message", TXT);
         GameObject flash = Ui("generic_scene/screen_flash", CG, IMG);
         GameObject camImage = Ui("generic_scene/camera_image", typeof(RawImage));
-        Ui("generic_scene/btn_snapshot", BTN, typeof(screenCapture));
-        GameObject sceneInfo = Ui("generic_scene/info_panel", CG);
+        Ui("info_screen/info_panel", CG);
+        Ui("info_screen/info_panel/Header/background/info_title", TXT);
+        Ui("info_screen/info_panel/Header/background/btn_returntoscene/Image", IMG);
+        Ui("info_screen/info_panel/info_mask", typeof(ScrollRect));
+        GameObject infoInner = Ui("info_screen/info_panel/info_mask/info_inner_panel", typeof(VerticalLayoutGroup));
 
         GameObject mainBrain = Root("MainBrain");
         Root("TrackableList", typeof(TrackableList));
@@ -185,7 +213,13 @@ public static class AppScene
         brain.imgCam = camImage.GetComponent<RawImage>();
         brain.AR_backgroundPlane = backgroundPlane;
         brain.sceneInfo = sceneInfo;
-        brain.infoInnerPanel = sceneInfo;
+        brain.infoInnerPanel = infoInner;
+        brain.sceneMenu = sceneMenu;
+        brain.assetBundleBaseUrl = new Uri(Path.Combine(AppContext.BaseDirectory, "AssetBundles")).AbsoluteUri;
+
+        // Only the home menu shows at first.
+        selectMenu.GetComponent<Menu>().IsOpen = false;
+        genericScene.GetComponent<Menu>().IsOpen = false;
 
         // The buttons' onClick calls, as the scene's inspector sets them.
         Menu selectSpacecraft = selectMenu.GetComponent<Menu>();
@@ -196,8 +230,12 @@ public static class AppScene
             select.onClick.AddListener(brain.BuildCategoryList);
             select.onClick.AddListener(() => MenuManager.Instance.CurrentMenu = selectSpacecraft);
         }
-        GameObject back = GameObject.Find("btn_back");
+        GameObject back = GameObject.Find("btn_returnhome");
         back.GetComponent<Button>().onClick.AddListener(back.GetComponent<checkSelectedCategory>().checkCategory);
+        Button leaveScene = Ui("generic_scene/scene_panel/Header/background/btn_back", BTN).GetComponent<Button>();
+        leaveScene.onClick.AddListener(brain.resetFooterMenus);
+        leaveScene.onClick.AddListener(brain.exitSceneMode);
+        Ui("main_menu/btn_info", BTN).GetComponent<Button>().onClick.AddListener(brain.setInfoMode);
         return brain;
     }
 }

@@ -136,7 +136,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 			// if we've stored the name key on our download, remove it from the downloadAllList here! Otherwise, leave it in and go to the next step
 
 
-			string url = "https://assets.example/server/SC3D/AssetBundles/release_57/"+ABDirectory+scName+".unity3d";
+			string url = assetBundleBaseUrl + "/" + ABDirectory + scName + ".unity3d";
 
 			Debug.Log ("What's that, did you need something from: "+url+" --saveAs: "+saveAs+" --name: "+name+" --parent: "+parent);
 			

@@ -20,7 +20,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
         public override string ToString() { return text; }
     }
 
@@ -168,18 +167,22 @@ namespace UnityEngine
         public static bool CleanCache() { return true; }
     }
 
-    // A real fetch, done when the object is made: file:// reads the file, http(s):// goes
-    // through HttpClient. An address that can't be reached gives error and no data.
+    // A real fetch: file:// reads the file, http(s):// goes through HttpClient. The fetch is made
+    // at once, and, as a download takes time, the result shows from the next frame on. An
+    // address that can't be reached gives error and no data.
     public class WWW : IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        readonly int startFrame = Time.frameCount;
+        readonly string fetchError;
+        readonly byte[] fetched;
         AssetBundle bundle;
 
         public string url { get; private set; }
-        public string error { get; private set; }
-        public byte[] bytes { get; private set; }
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
+        public bool isDone { get { return Time.frameCount > startFrame; } }
+        public string error { get { return isDone ? fetchError : null; } }
+        public byte[] bytes { get { return isDone ? fetched : null; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
         public string text { get { return bytes == null ? string.Empty : Encoding.UTF8.GetString(bytes); } }
         public string data { get { return text; } }
 
@@ -188,19 +191,19 @@ namespace UnityEngine
             this.url = url;
             try
             {
-                if (url.StartsWith("file://")) bytes = File.ReadAllBytes(new Uri(url).LocalPath);
+                if (url.StartsWith("file://")) fetched = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring("file://".Length)));
                 else
                 {
                     HttpResponseMessage response = http.GetAsync(url).GetAwaiter().GetResult();
-                    if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-                    else bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                    if (!response.IsSuccessStatusCode) fetchError = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    else fetched = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
                 }
             }
             catch (Exception e)
             {
-                error = e.Message;
+                fetchError = e.Message;
             }
-            if (error != null) bytes = new byte[0];
+            if (fetchError != null) fetched = new byte[0];
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
