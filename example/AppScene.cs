@@ -78,6 +78,26 @@ public static class AppScene
         return go;
     }
 
+    // A button's onClick calls, as the inspector sets them; the button is found by the end of its
+    // path.
+    static void On(string path, params Action[] calls)
+    {
+        GameObject b = Ui(FindPath(path), BTN);
+        foreach (Action call in calls) b.GetComponent<Button>().onClick.AddListener(call);
+    }
+
+    static string FindPath(string end)
+    {
+        foreach (Transform t in canvas.GetComponentsInChildren<Transform>(true))
+        {
+            if (t == canvas.transform) continue;
+            string path = t.name;
+            for (Transform p = t.parent; p != canvas.transform; p = p.parent) path = p.name + "/" + path;
+            if (path.EndsWith(end)) return path;
+        }
+        throw new ArgumentException("no UI object at " + end);
+    }
+
     // A footer-menu button: its icon and label under wrapper.
     static GameObject FooterButton(string path)
     {
@@ -104,12 +124,14 @@ public static class AppScene
         GameObject backgroundPlane = Root("BackgroundPlane", typeof(MeshRenderer));
 
         string[][] targets = {
-            new[] { "s3d_defaultTarget", "spacecraft3d", "" },
-            new[] { "s3d_mavenTarget", "maven", "MAVEN" },
-            new[] { "s3d_odysseyTarget", "odyssey", "MarsOdyssey" },
-            new[] { "s3d_mroTarget", "mro", "MRO" },
-            new[] { "s3d_descentTarget", "descent", "Descent" },
-            new[] { "s3d_roverTarget", "curiosity_rover_scaled", "Rover" },
+            // The target, its image's name in the tracker's database, and the manifest entry and
+            // model that it shows when picked by marker.
+            new[] { "s3d_defaultTarget", "spacecraft3d", "Curiosity", "Rover" },
+            new[] { "s3d_mavenTarget", "maven", "MAVEN", "Maven" },
+            new[] { "s3d_odysseyTarget", "odyssey", "Mars Odyssey", "MODY" },
+            new[] { "s3d_mroTarget", "mro", "MRO", "MRO" },
+            new[] { "s3d_descentTarget", "descent", "Sky Crane", "Descent" },
+            new[] { "s3d_roverTarget", "curiosity_rover_scaled", "Curiosity", "Rover" },
         };
         GameObject genericScene3d = Root("GenericScene");
         foreach (string[] t in targets)
@@ -118,9 +140,9 @@ public static class AppScene
             ImageTargetBehaviour tracker = target.AddComponent<ImageTargetBehaviour>();
             tracker.mTrackableName = t[1];
             myModelInstantiator instantiator = target.AddComponent<myModelInstantiator>();
-            instantiator.trackableName = t[1];
+            instantiator.trackableName = t[2];
             instantiator.trackTarget = target;
-            instantiator.trackedModel = t[2];
+            instantiator.trackedModel = t[3];
             if (t[0] == "s3d_defaultTarget")
             {
                 target.AddComponent<manualModelCtrl>();
@@ -145,6 +167,9 @@ public static class AppScene
         GameObject vFooter = Ui("main_menu/nav_panel/footer_V", CG);
         Ui("main_menu/nav_panel/footer_V/btn_selectspacecraft/Text", TXT);
         Ui("main_menu/nav_panel/footer_V/btn_getMarker/Text", TXT);
+        foreach (string options in new[] { "main_menu/btn_markerOptions", "main_menu/btn_markerOptions_2" })
+            foreach (string b in new[] { "btn_emailMarker", "btn_downloadMarker" })
+                Ui(options + "/" + b + "/Text", TXT);
         GameObject hFooter = Ui("main_menu/nav_panel/footer_H", CG);
         Ui("main_menu/nav_panel/footer_H/btn_selectspacecraft_2/Text", TXT);
 
@@ -235,6 +260,29 @@ public static class AppScene
         Button leaveScene = Ui("generic_scene/scene_panel/Header/background/btn_back", BTN).GetComponent<Button>();
         leaveScene.onClick.AddListener(brain.resetFooterMenus);
         leaveScene.onClick.AddListener(brain.exitSceneMode);
+        GameObject scaleMenu = GameObject.Find("scale_menu"), animMenu = GameObject.Find("animation_menu");
+        On("scene_menu/btn_scaleMenu", () => brain.setCurrMenu(scaleMenu), () => brain.setCurrFooterMenu("scale_menu"),
+            () => brain.activateFooterMenuTimer(scaleMenu), brain.resetScaleButtonAlpha);
+        On("scene_menu/btn_animationMenu", () => brain.setCurrMenu(animMenu), () => brain.setCurrFooterMenu("animation_menu"),
+            () => brain.activateFooterMenuTimer(animMenu));
+        foreach (string close in new[] { "scale_menu/btn_close", "animation_menu/btn_close" })
+            On(close, brain.hideScaleMenu, () => brain.setCurrMenu(sceneMenu), () => brain.setCurrFooterMenu("scene_menu"),
+                () => brain.activateFooterMenuTimer(sceneMenu));
+        On("scale_menu/btn_scaleUp", brain.scaleUp);
+        On("scale_menu/btn_scaleDown", brain.scaleDown);
+        On("scene_menu/btn_flip", brain.flipModel);
+        On("scene_menu/btn_screenshot", GameObject.Find("btn_screenshot").GetComponent<screenCapture>().SaveSnapshot);
+        On("Header/background/info_model", brain.displayInformation);
+        On("info_panel/Header/background/btn_returntoscene", brain.hideInformation);
+        On("main_menu/nav_panel/footer_V/btn_getMarker", brain.markerOptionTextCtrl);
+        foreach (string options in new[] { "btn_markerOptions", "btn_markerOptions_2" })
+        {
+            On(options + "/btn_emailMarker", brain.email_btn_Click);
+            On(options + "/btn_downloadMarker", brain.download_btn_Click);
+        }
+        Button manual = GameObject.Find("btn_manualMode").GetComponent<Button>();
+        manual.onClick.AddListener(brain.setManualMode);
+        manual.onClick.AddListener(alert.GetComponent<toggleManualAlert>().toggleAlert);
         Ui("main_menu/btn_info", BTN).GetComponent<Button>().onClick.AddListener(brain.setInfoMode);
         return brain;
     }

@@ -27,7 +27,7 @@ public class Globals {
 	public GameObject pickManualRoot;
 
 	public JSONObject selectedSpacecraft;
-	public string selectedSpacecraftName = string.Empty;
+	public string selectedSpacecraftName;
 	public int selectedSpacecraftIndex;
 
 	public Vector3 flipVector;

@@ -30,4 +30,36 @@ public class StartTests
         Assert.Equal("Category", Globals.Instance.currMode);
         TestApp.NoErrors();
     }
+
+    [Fact]
+    public void TheFirstStartDeletesStoredBundlesLaterStartsKeepThemAndTheDeviceIdStays()
+    {
+        string persistent = Directory.CreateTempSubdirectory("app-test").FullName;
+        string bundle = Path.Combine(persistent, "SavedPrefabs", "Juno.unity3d");
+        Directory.CreateDirectory(Path.GetDirectoryName(bundle));
+        File.WriteAllText(bundle, "juno");
+
+        S3D_buildlist brain = TestApp.Start(persistent);
+        Assert.False(File.Exists(bundle));
+        Assert.False(brain.isFirstRun());
+        string id = File.ReadAllText(Path.Combine(persistent, "uid.data"));
+        Assert.Equal(id, brain.saveGUID().ToString());
+
+        File.WriteAllText(bundle, "juno");
+        TestApp.Start(persistent);
+        Assert.True(File.Exists(bundle));
+        Assert.Equal(id, File.ReadAllText(Path.Combine(persistent, "uid.data")));
+        TestApp.NoErrors();
+    }
+
+    [Fact]
+    public void NetworkCheckReportsNoConnectionWhenItsAddressCannotBeReached()
+    {
+        S3D_buildlist brain = TestApp.Start();
+        Assert.True(brain.networkConnected);
+        brain.StartCoroutine(brain.networkCheck());
+        Engine.Frames(3);
+        Assert.False(brain.networkConnected);
+        TestApp.NoErrors();
+    }
 }

@@ -148,22 +148,20 @@ namespace UnityEngine
         }
         public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
+        // Finds an active object by name, or by a path of names ending at it; a path that starts
+        // with '/' starts at a root.
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in Engine.Roots)
-                {
-                    if (root.name != parts[0] || !root.activeInHierarchy) continue;
-                    Transform t = root.transform.Find(parts[1]);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
+            string[] path = name.TrimStart('/').Split('/');
             foreach (GameObject root in Engine.Roots)
                 foreach (Transform t in root.transform.SelfAndDescendants())
-                    if (t.name == name && t.gameObject.activeInHierarchy) return t.gameObject;
+                {
+                    if (!t.gameObject.activeInHierarchy) continue;
+                    Transform at = t;
+                    int i = path.Length - 1;
+                    while (i >= 0 && at != null && at.name == path[i]) { at = at.parent; i--; }
+                    if (i < 0 && (!name.StartsWith("/") || at == null)) return t.gameObject;
+                }
             return null;
         }
     }
