@@ -2228,6 +2228,12 @@ public partial class S3D_buildlist : MonoBehaviour {
                     StartCoroutine(animationDelay(animat[animationName].length, animObj));
                 }
             }
+            else
+            {
+                // Any other model plays the chosen clip on its own Animation.
+                animat.Play(animationName);
+                StartCoroutine(animationDelay(animat[animationName].length, animObj));
+            }
         }
     }
 }
