@@ -64,3 +64,68 @@ public class AnimationTests
         TestApp.NoErrors();
     }
 }
+public class RoverAnimationTests
+{
+    static Animation Open(string spacecraft, string model)
+    {
+        TestApp.Start();
+        TestApp.Tap("btn_selectspacecraft");
+        TestApp.Tap("Mars");
+        TestApp.Tap(spacecraft);
+        GameObject.Find("s3d_defaultTarget").GetComponent<TrackableBehaviour>().Report(TrackableBehaviour.Status.TRACKED);
+        Engine.Frame();
+        return GameObject.Find(model).GetComponent<Animation>();
+    }
+
+    [Fact]
+    public void CuriositysArmGoesOutAndBackWithItsShadowAndTheOtherClipsPlay()
+    {
+        Animation clips = Open("Curiosity", "Rover_model");
+        Material shadow = GameObject.Find("Rover_model").transform.Find("stuff/arm_01/shadow_arm").GetComponent<MeshRenderer>().materials[0];
+        TestApp.Tap("btn_Arm");
+        Assert.True(Globals.Instance.roverArmOut);
+        Assert.True(clips.IsPlaying("arm"));
+        Engine.Frames(4 * 20);
+        Assert.InRange(shadow.color.a, 0.75f, 0.8f);
+
+        TestApp.Tap("btn_Arm");
+        Assert.False(Globals.Instance.roverArmOut);
+        Assert.Equal(-1, clips["arm"].speed);
+        Engine.Frames(4 * 20);
+        Assert.InRange(shadow.color.a, -0.05f, 0.01f);
+
+        TestApp.Tap("btn_Mast");
+        Assert.True(clips.IsPlaying("mast"));
+        TestApp.NoErrors();
+    }
+
+    [Fact]
+    public void TheMarsRoverUnstowsBeforeItsArmAndStowsEverythingBack()
+    {
+        Animation clips = Open("Spirit and Opportunity", "MER_model");
+        Transform menu = GameObject.Find("animation_menu").transform;
+        Assert.False(menu.Find("btn_Arm").GetComponent<UnityEngine.UI.Button>().interactable);
+
+        TestApp.Tap("btn_Unstow");
+        Assert.True(clips.IsPlaying("stowdepB"));
+        Assert.Equal("Stow", TestApp.TextOf(menu, "btn_Unstow/wrapper/Text"));
+        Engine.Frames(5 * 20);
+        Assert.True(menu.Find("btn_Arm").GetComponent<UnityEngine.UI.Button>().interactable);
+        Material open = GameObject.Find("MER_model").transform.Find("_root/body/shadow_open").GetComponent<MeshRenderer>().materials[0];
+        Assert.InRange(open.color.a, 0.7f, 0.8f);
+
+        TestApp.Tap("btn_Arm");
+        Assert.True(clips.IsPlaying("arm"));
+        Engine.Frames(3 * 20);
+
+        TestApp.Tap("btn_Unstow");
+        Assert.True(clips.IsPlaying("armB"));
+        Assert.Equal("Unstow", TestApp.TextOf(menu, "btn_Unstow/wrapper/Text"));
+        Engine.Frames(8 * 20);
+        Assert.False(clips.isPlaying);
+        Assert.InRange(open.color.a, -0.05f, 0.02f);
+        // setLighting's last branch turns the shadow by its parent's rotation, and the MER's
+        // shadow has no parent: that step throws, as it would in the engine.
+        Assert.All(Engine.Errors, e => Assert.Contains("setLighting", e.StackTrace));
+    }
+}

@@ -32,8 +32,8 @@ public class BrowseTests
         Assert.Equal("Spacecraft", Globals.Instance.currMode);
         Assert.Equal("MARS", GameObject.Find("txt_header").transform.Find("Text").GetComponent<Text>().text);
         List<Transform> rows = Rows();
-        Assert.Equal(new[] { "MRO", "Curiosity", "MAVEN", "Mars Odyssey", "Sky Crane" }, rows.Select(r => r.name));
-        Assert.Equal(new[] { "MRO", "Curiosity", "MAVEN", "Mars Odyssey", "Sky Crane" }, rows.Select(r => TestApp.TextOf(r, "wrapper/title")));
+        Assert.Equal(new[] { "MRO", "Curiosity", "Spirit and Opportunity", "MAVEN", "Mars Odyssey", "Sky Crane" }, rows.Select(r => r.name));
+        Assert.Equal(new[] { "MRO", "Curiosity", "Spirit and Opportunity", "MAVEN", "Mars Odyssey", "Sky Crane" }, rows.Select(r => TestApp.TextOf(r, "wrapper/title")));
         Assert.Equal("Mars Reconnaissance Orbiter", TestApp.TextOf(rows[0], "wrapper/description"));
         Assert.All(rows, r => Assert.False(r.Find("btn_download").gameObject.activeSelf));
 
