@@ -111,6 +111,7 @@ public partial class S3D_buildlist : MonoBehaviour
             else if (matInt >= 1.0f && rocket_anim5_out && !resetRocketAnim)
             {
                 Debug.Log("----DIIH_Stage5_FadeOut... Anim ENDED  -ReverseCustomAnim: " + ReverseCustomAnim);
+                StartCoroutine(rocketAnimButtonResetTimer(3f, false));
                 removeAllfromIgnoreChildrenList("Delta-K thruster");
                 go.transform.Find("stage_02").Find("Delta-K thruster").gameObject.SetActive(true);
                 matInt = 1f;
