@@ -25,9 +25,11 @@ public class AnimationTests
         TestApp.Tap("btn_Antenna");
         Assert.True(clips.IsPlaying("antenna_deploy"));
         Assert.Equal(1, clips["antenna_deploy"].speed);
+        Assert.False(GameObject.Find("btn_Antenna").GetComponent<UnityEngine.UI.Button>().interactable);
 
         Engine.Frames(2 * 20 + 2);
         Assert.False(clips.isPlaying);
+        Assert.True(GameObject.Find("btn_Antenna").GetComponent<UnityEngine.UI.Button>().interactable);
         TestApp.Tap("btn_Antenna");
         Assert.True(clips.IsPlaying("antenna_stow"));
         Assert.Equal(-1, clips["antenna_stow"].speed);

@@ -42,6 +42,14 @@ public class BrowseTests
         Assert.True(juno.Find("btn_download").gameObject.activeSelf);
         Assert.False(juno.GetComponent<Button>().interactable);
         Assert.Equal("4.2 MB", TestApp.TextOf(GameObject.Find("downloadall_panel").transform, "btn_download/txt_item_size"));
+
+        // A bundle saved since the manifest's date needs no download.
+        Directory.CreateDirectory(Path.Combine(TestApp.Persistent, "SavedPrefabs"));
+        File.WriteAllText(Path.Combine(TestApp.Persistent, "SavedPrefabs", "Juno.unity3d"), "juno");
+        TestApp.Tap("btn_returnhome");
+        TestApp.Tap("Planetary");
+        Assert.False(List.Find("Juno").Find("btn_download").gameObject.activeSelf);
+        Assert.Equal(0, GameObject.Find("downloadall_panel").GetComponent<CanvasGroup>().alpha);
         TestApp.NoErrors();
     }
 
@@ -86,6 +94,13 @@ public class BrowseTests
         Assert.Equal("scene_menu", Globals.Instance.currFooterMenu);
         Assert.Equal(1, GameObject.Find("scene_menu").GetComponent<CanvasGroup>().alpha);
         Assert.NotNull(GameObject.Find("animation_menu").transform.Find("btn_Antenna"));
+        Assert.Equal(1, GameObject.Find("btn_animationMenu").GetComponent<CanvasGroup>().alpha);
+        TestApp.NoErrors();
+
+        OpenCategory("Mars");
+        TestApp.Tap("MAVEN");
+        Assert.Equal("Maven_model", Globals.Instance.currModel);
+        Assert.Equal(0, GameObject.Find("btn_animationMenu").GetComponent<CanvasGroup>().alpha);
         TestApp.NoErrors();
     }
 

@@ -39,6 +39,7 @@ public class LaunchTests
 
         Assert.Equal(forward, forward.Select(s => Tap("Next Stage")).ToArray());
         Assert.False(Usable("Next Stage"));
+        Assert.True(Usable("Reset"));
         Assert.Equal(back, back.Select(s => Tap("Previous Stage")).ToArray());
         Assert.True(Usable("Next Stage"));
 

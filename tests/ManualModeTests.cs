@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 
@@ -19,8 +20,11 @@ public class ManualModeTests
     public void ManualModeButtonMovesTheModelToTheManualRootAndBackWithTheAlert()
     {
         OpenMro();
+        Transform camera = GameObject.Find("ARCamera").transform;
+        Vector3 arView = camera.position;
         TestApp.Tap("btn_manualMode");
         Assert.True(Globals.Instance.isManualMode);
+        Assert.False(GameObject.Find("MainBrain").GetComponent<S3D_buildlist>().markerMessage.activeSelf);
         Assert.NotNull(GameObject.Find("Manual_Mode_R").transform.Find("MRO_model"));
         Assert.Null(Target.Find("MRO_model"));
         Assert.Equal(1, AlertAlpha);
@@ -29,6 +33,7 @@ public class ManualModeTests
         Assert.False(Globals.Instance.isManualMode);
         Assert.NotNull(Target.Find("MRO_model"));
         Assert.Equal(0, AlertAlpha);
+        Assert.True(arView == camera.position);
         TestApp.NoErrors();
     }
 
@@ -50,6 +55,23 @@ public class ManualModeTests
         Engine.Frames(2);
         Assert.False(part.gameObject.activeSelf);
         Assert.True(brain.markerMessage.activeSelf);
+        TestApp.NoErrors();
+    }
+
+    [Fact]
+    public void TheCameraVideoShowsInTheViewerAndStopsWhileTheAppIsPaused()
+    {
+        OpenMro();
+        RawImage video = GameObject.Find("camera_image").GetComponent<RawImage>();
+        Assert.True(video.enabled);
+        VuforiaBehaviour.Instance.Pause(true);
+        Assert.False(video.enabled);
+        VuforiaBehaviour.Instance.Pause(false);
+        Assert.True(video.enabled);
+
+        TestApp.Tap("btn_back");
+        VuforiaBehaviour.Instance.Start();
+        Assert.False(video.enabled);
         TestApp.NoErrors();
     }
 }

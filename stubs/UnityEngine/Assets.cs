@@ -4,8 +4,7 @@
 //
 // Prefab text: one object a line, two spaces of indent a level, "name: Component, Component".
 // A component may carry settings in brackets: "Animation(stage_1=4 stage_2=3)" gives the clip
-// names and lengths, "MeshRenderer(materials=3)" the number of materials, and any other
-// "field=value" sets that public field. A line that starts with "!" is an inactive object.
+// names and lengths, "MeshRenderer(materials=3)" the number of materials.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -82,18 +81,15 @@ namespace UnityEngine
             List<GameObject> stack = new List<GameObject>();
             foreach (string raw in text.Replace("\r", string.Empty).Split('\n'))
             {
-                if (raw.Trim().Length == 0 || raw.TrimStart().StartsWith("#")) continue;
+                if (raw.Trim().Length == 0) continue;
                 int depth = (raw.Length - raw.TrimStart(' ').Length) / 2;
                 string line = raw.Trim();
-                bool inactive = line.StartsWith("!");
-                if (inactive) line = line.Substring(1);
                 int colon = line.IndexOf(": ", StringComparison.Ordinal);
                 if (colon < 0 && line.EndsWith(":")) colon = line.Length - 1;
                 GameObject go = new GameObject(colon < 0 ? line : line.Substring(0, colon), false);
                 if (colon >= 0)
                     foreach (string spec in SplitComponents(line.Substring(colon + 1)))
                         AddComponent(go, spec);
-                if (inactive) go.SetActive(false);
                 stack.RemoveRange(depth, stack.Count - depth);
                 if (depth == 0) roots.Add(go);
                 else go.transform.SetParentQuiet(stack[depth - 1].transform);
@@ -128,13 +124,7 @@ namespace UnityEngine
             {
                 string[] kv = setting.Split('=');
                 if (c is Animation) ((Animation)c).AddClip(kv[0], float.Parse(kv[1], CultureInfo.InvariantCulture));
-                else if (c is Renderer && kv[0] == "materials")
-                    ((Renderer)c).materials = Enumerable.Range(0, int.Parse(kv[1])).Select(i => new Material((Shader)null)).ToArray();
-                else
-                {
-                    FieldInfo f = c.GetType().GetField(kv[0]);
-                    f.SetValue(c, Convert.ChangeType(kv[1].Replace('_', ' '), f.FieldType, CultureInfo.InvariantCulture));
-                }
+                else ((Renderer)c).materials = Enumerable.Range(0, int.Parse(kv[1])).Select(i => new Material((Shader)null)).ToArray();
             }
         }
 

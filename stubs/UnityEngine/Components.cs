@@ -14,12 +14,10 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
     }
 
     public class Collider : Component { }
@@ -40,7 +38,6 @@ namespace UnityEngine
             floats = new Dictionary<string, float>(source.floats);
         }
         public void SetFloat(string property, float value) { floats[property] = value; }
-        public float GetFloat(string property) { float v; return floats.TryGetValue(property, out v) ? v : 0f; }
         public Material(Shader shader) { this.shader = shader; }
     }
 
@@ -122,7 +119,6 @@ namespace UnityEngine
         }
 
         public void Stop() { foreach (AnimationState s in states) { s.playing = false; s.time = 0; } queued.Clear(); }
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.playing = false; s.time = 0; } }
         public void Rewind() { foreach (AnimationState s in states) s.time = 0; }
         public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
 
@@ -188,18 +184,13 @@ namespace UnityEngine
     {
         public Color startColor = Color.white;
         internal MinMaxGradient lifetimeColor = new MinMaxGradient(new Gradient());
-        internal bool lifetimeEnabled;
-        public bool isPlaying;
 
         public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
 
         public struct ColorOverLifetimeModule
         {
             readonly ParticleSystem ps;
             internal ColorOverLifetimeModule(ParticleSystem ps) { this.ps = ps; }
-            public bool enabled { get { return ps.lifetimeEnabled; } set { ps.lifetimeEnabled = value; } }
             public MinMaxGradient color { get { return ps.lifetimeColor; } set { ps.lifetimeColor = new MinMaxGradient(value.gradient); } }
         }
     }
@@ -276,9 +267,8 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+        Texture2D texture;
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
     }
 

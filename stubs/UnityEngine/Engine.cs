@@ -12,7 +12,6 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal float resumeAt;
@@ -26,7 +25,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     // The host's side of the engine: it builds the scene, runs frames and reads what happened.
     public static class Engine
@@ -99,8 +97,6 @@ namespace UnityEngine
                 if (a.destroyed || !a.Advance(Time.deltaTime)) animating.Remove(a);
             AdvanceCoroutines();
             foreach (MonoBehaviour b in live)
-                if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "LateUpdate");
-            foreach (MonoBehaviour b in live)
                 if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "OnGUI");
             GUILayout.pressed.Clear();
             Input.EndFrame();
@@ -168,7 +164,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { owner = owner, routine = routine };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -176,10 +172,6 @@ namespace UnityEngine
         }
 
         internal static void StopCoroutine(Coroutine c) { if (c != null) { c.done = true; coroutines.Remove(c); } }
-        internal static void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.Where(x => x.routine == routine).ToArray()) StopCoroutine(c);
-        }
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.Where(x => x.owner == owner).ToArray()) StopCoroutine(c);

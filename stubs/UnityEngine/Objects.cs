@@ -13,7 +13,6 @@ namespace UnityEngine
     public class SerializeField : Attribute { }
 
     public enum Space { World, Self }
-    public enum HideFlags { None }
 
     public class Object
     {
@@ -47,14 +46,6 @@ namespace UnityEngine
             t.rotation = rotation;
             return copy;
         }
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Engine.Clone(original, parent);
-        }
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Engine.Clone(original, null);
-        }
         public static void Destroy(Object obj) { Engine.QueueDestroy(obj); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
     }
@@ -67,10 +58,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] types) : this(name, true)
-        {
-            foreach (Type t in types) AddComponent(t);
-        }
         internal GameObject(string name, bool addToScene)
         {
             this.name = name;
@@ -107,7 +94,6 @@ namespace UnityEngine
         {
             return components.FirstOrDefault(c => c.GetType().Name == type);
         }
-        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
@@ -146,7 +132,6 @@ namespace UnityEngine
             }
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
         // Finds an active object by name, or by a path of names ending at it; a path that starts
         // with '/' starts at a root.
@@ -204,9 +189,6 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(routine); }
-        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -267,7 +249,6 @@ namespace UnityEngine
         internal void SetParentQuiet(Transform p) { parentTransform = p; p.children.Add(this); }
         static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }

@@ -9,8 +9,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition;
-        public Vector2 offsetMin, offsetMax;
+        public Vector2 offsetMax;
         public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
     }
 
@@ -33,7 +32,6 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
     }
 }
@@ -50,9 +48,8 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current;
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) { currentSelectedGameObject = selected; }
+        GameObject selected;
+        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) { this.selected = selected; }
     }
 }
 
@@ -72,7 +69,6 @@ namespace UnityEngine.UI
         public int fontSize = 14;
         public float lineSpacing = 1f;
         public bool resizeTextForBestFit;
-        public Font font;
         public float preferredHeight { get { return (text.Split('\n').Length) * fontSize * lineSpacing; } }
     }
 
@@ -104,7 +100,7 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour
     {
-        public float minHeight, minWidth, preferredHeight, preferredWidth;
+        public float minHeight, minWidth;
     }
 
     public class VerticalLayoutGroup : UIBehaviour
