@@ -154,7 +154,7 @@ public static class AppScene
         GameObject manualT = Obj(genericScene3d, "Manual_Mode_T");
         GameObject manualR = Obj(manualT, "Manual_Mode_R");
 
-        GameObject eventSystem = Root("EventSystem", typeof(EventSystem));
+        Root("EventSystem", typeof(EventSystem));
 
         // The UI.
         canvas = Root("Canvas", RT);
@@ -172,6 +172,7 @@ public static class AppScene
                 Ui(options + "/" + b + "/Text", TXT);
         GameObject hFooter = Ui("main_menu/nav_panel/footer_H", CG);
         Ui("main_menu/nav_panel/footer_H/btn_selectspacecraft_2/Text", TXT);
+        Ui("main_menu/btn_info", BTN);
 
         GameObject selectMenu = Ui("select_spacecraft", CG, typeof(Menu));
         Ui("select_spacecraft/select_panel/Header", RT);
@@ -192,6 +193,7 @@ public static class AppScene
         GameObject genericScene = Ui("generic_scene", CG, typeof(Menu));
         GameObject sceneInfo = Ui("generic_scene/scene_panel/Header", CG);
         Ui("generic_scene/scene_panel/Header/background/title_model", TXT);
+        Ui("generic_scene/scene_panel/Header/background/btn_back", BTN);
         Ui("generic_scene/scene_panel/Header/background/btn_back/Image", IMG);
         Ui("generic_scene/scene_panel/Header/background/info_model/Image", IMG);
         GameObject sceneMenu = Ui("generic_scene/scene_panel/scene_menu", CG);
@@ -248,18 +250,12 @@ public static class AppScene
 
         // The buttons' onClick calls, as the scene's inspector sets them.
         Menu selectSpacecraft = selectMenu.GetComponent<Menu>();
-        foreach (string path in new[] { "main_menu/nav_panel/footer_V/btn_selectspacecraft", "main_menu/nav_panel/footer_H/btn_selectspacecraft_2" })
-        {
-            Button select = Ui(path, BTN).GetComponent<Button>();
-            select.onClick.AddListener(brain.setCategoryMode);
-            select.onClick.AddListener(brain.BuildCategoryList);
-            select.onClick.AddListener(() => MenuManager.Instance.CurrentMenu = selectSpacecraft);
-        }
-        GameObject back = GameObject.Find("btn_returnhome");
-        back.GetComponent<Button>().onClick.AddListener(back.GetComponent<checkSelectedCategory>().checkCategory);
-        Button leaveScene = Ui("generic_scene/scene_panel/Header/background/btn_back", BTN).GetComponent<Button>();
-        leaveScene.onClick.AddListener(brain.resetFooterMenus);
-        leaveScene.onClick.AddListener(brain.exitSceneMode);
+        foreach (string select in new[] { "btn_selectspacecraft", "btn_selectspacecraft_2" })
+            On(select, brain.setCategoryMode, brain.BuildCategoryList, () => MenuManager.Instance.CurrentMenu = selectSpacecraft);
+        On("btn_returnhome", GameObject.Find("btn_returnhome").GetComponent<checkSelectedCategory>().checkCategory);
+        On("Header/background/btn_back", brain.resetFooterMenus, brain.exitSceneMode);
+        On("main_menu/btn_info", brain.setInfoMode);
+        On("scene_menu/btn_manualMode", brain.setManualMode, alert.GetComponent<toggleManualAlert>().toggleAlert);
         GameObject scaleMenu = GameObject.Find("scale_menu"), animMenu = GameObject.Find("animation_menu");
         On("scene_menu/btn_scaleMenu", () => brain.setCurrMenu(scaleMenu), () => brain.setCurrFooterMenu("scale_menu"),
             () => brain.activateFooterMenuTimer(scaleMenu), brain.resetScaleButtonAlpha);
@@ -280,10 +276,6 @@ public static class AppScene
             On(options + "/btn_emailMarker", brain.email_btn_Click);
             On(options + "/btn_downloadMarker", brain.download_btn_Click);
         }
-        Button manual = GameObject.Find("btn_manualMode").GetComponent<Button>();
-        manual.onClick.AddListener(brain.setManualMode);
-        manual.onClick.AddListener(alert.GetComponent<toggleManualAlert>().toggleAlert);
-        Ui("main_menu/btn_info", BTN).GetComponent<Button>().onClick.AddListener(brain.setInfoMode);
         return brain;
     }
 }

@@ -22,9 +22,8 @@ public static class Program
         Engine.Frames(2);
         Console.SetOut(console);
 
-        Console.WriteLine("Select Spacecraft: " + Globals.Instance.currMode);
         Transform list = GameObject.Find("spacecraft_list").transform;
-        Console.WriteLine("Categories (" + list.childCount + "):");
+        Console.WriteLine("Select Spacecraft, " + list.childCount + " categories:");
         foreach (Transform item in list)
             Console.WriteLine("  " + item.Find("title").GetComponent<Text>().text + " - " + item.Find("description").GetComponent<Text>().text);
         foreach (Exception e in Engine.Errors) Console.WriteLine("error: " + e.Message);
