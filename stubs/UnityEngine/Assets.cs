@@ -59,12 +59,6 @@ namespace UnityEngine
             string name = Path.GetFileNameWithoutExtension(file);
             if (ext == ".json" || ext == ".txt") asset = new TextAsset { name = name, text = File.ReadAllText(file) };
             else if (ext == ".prefab") asset = Prefab.Parse(File.ReadAllText(file)).FirstOrDefault();
-            else if (ext == ".png")
-            {
-                Texture2D t = new Texture2D(0, 0) { name = name };
-                t.LoadImage(File.ReadAllBytes(file));
-                asset = t;
-            }
             if (asset != null) cache[file] = asset;
             return asset;
         }
@@ -118,7 +112,7 @@ namespace UnityEngine
         {
             int open = spec.IndexOf('(');
             string typeName = open < 0 ? spec : spec.Substring(0, open).Trim();
-            Component c = typeName == "Transform" ? go.transform : go.AddComponent(TypeNamed(typeName));
+            Component c = go.AddComponent(TypeNamed(typeName));
             if (open < 0) return;
             foreach (string setting in spec.Substring(open + 1).TrimEnd(')').Split(' ', StringSplitOptions.RemoveEmptyEntries))
             {
