@@ -97,11 +97,15 @@ public class BrowseTests
         Assert.Equal(1, GameObject.Find("btn_animationMenu").GetComponent<CanvasGroup>().alpha);
         TestApp.NoErrors();
 
-        OpenCategory("Mars");
-        TestApp.Tap("MAVEN");
-        Assert.Equal("Maven_model", Globals.Instance.currModel);
-        Assert.Equal(0, GameObject.Find("btn_animationMenu").GetComponent<CanvasGroup>().alpha);
-        TestApp.NoErrors();
+        // Entries with no animations show no opener for an empty animation menu.
+        foreach (string[] entry in new[] { new[] { "Mars", "MAVEN", "Maven_model" }, new[] { "Mars", "Mars Odyssey", "MODY_model" }, new[] { "Earth", "SMAP", "SMAP_model" } })
+        {
+            OpenCategory(entry[0]);
+            TestApp.Tap(entry[1]);
+            Assert.Equal(entry[2], Globals.Instance.currModel);
+            Assert.Equal(0, GameObject.Find("btn_animationMenu").GetComponent<CanvasGroup>().alpha);
+            TestApp.NoErrors();
+        }
     }
 
     [Fact]
@@ -145,8 +149,11 @@ public class BrowseTests
 
         TestApp.Tap("Juno");
         Engine.Frames(2);
-        Assert.Equal("juno_model", Globals.Instance.currModel);
-        Assert.NotNull(Target.transform.Find("juno_model"));
+        Assert.Equal("Juno_model", Globals.Instance.currModel);
+        Assert.NotNull(Target.transform.Find("Juno_model"));
+        Assert.Equal(1.01f, GameObject.Find("MainLight").GetComponent<Light>().intensity);
+        Assert.Equal(1.02f, GameObject.Find("ManualLight").GetComponent<Light>().intensity);
+        Assert.Equal(0, GameObject.Find("btn_animationMenu").GetComponent<CanvasGroup>().alpha);
         TestApp.NoErrors();
     }
 

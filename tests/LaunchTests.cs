@@ -26,16 +26,33 @@ public class LaunchTests
 
     static bool Usable(string button) { return GameObject.Find("btn_" + button).GetComponent<Button>().interactable; }
 
+    // Flip turns the vehicle over and back; the Atlas V 551 shows no flip button outside manual
+    // mode.
     [Theory]
-    [InlineData("Pegasus XL", new[] { 2, 2, 3, 4, 5 }, new[] { 4, 3 }, 1)]
-    [InlineData("Atlas V 401", new[] { 1, 2, 3 }, new[] { 2, 1 }, 0)]
-    [InlineData("Atlas V 551", new[] { 1, 2, 3, 4 }, new[] { 3, 2 }, 0)]
-    [InlineData("Delta II", new[] { 1, 2, 3, 4 }, new[] { 3, 1 }, 0)]
-    [InlineData("Delta II Heavy", new[] { 1, 2, 3, 4, 5 }, new[] { 4, 3 }, 0)]
-    public void NextStageStepsThroughTheStagesPreviousGoesBackAndResetReturnsToThePad(string vehicle, int[] forward, int[] back, int reset)
+    [InlineData("Pegasus XL", new[] { 2, 2, 3, 4, 5 }, new[] { 4, 3 }, 1, true)]
+    [InlineData("Atlas V 401", new[] { 1, 2, 3 }, new[] { 2, 1 }, 0, true)]
+    [InlineData("Atlas V 551", new[] { 1, 2, 3, 4 }, new[] { 3, 2 }, 0, false)]
+    [InlineData("Delta II", new[] { 1, 2, 3, 4 }, new[] { 3, 1 }, 0, true)]
+    [InlineData("Delta II Heavy", new[] { 1, 2, 3, 4, 5 }, new[] { 4, 3 }, 0, true)]
+    public void FlipTurnsTheVehicleNextStageStepsThroughTheStagesPreviousGoesBackAndResetReturnsToThePad(string vehicle, int[] forward, int[] back, int reset, bool flips)
     {
         OpenLaunchVehicle(vehicle);
         Assert.Equal(0, Globals.Instance.currRocketStage);
+
+        Assert.Equal(flips, GameObject.Find("btn_flip") != null);
+        if (flips)
+        {
+            S3D_buildlist brain = GameObject.Find("MainBrain").GetComponent<S3D_buildlist>();
+            Transform model = GameObject.Find(Globals.Instance.currModel).transform;
+            Quaternion upright = model.localRotation;
+            TestApp.Tap("btn_flip");
+            Assert.True(brain.isFlipped);
+            Assert.True(upright * Quaternion.Euler(Globals.Instance.flipVector) == model.localRotation);
+            TestApp.Tap("btn_flip");
+            Assert.False(brain.isFlipped);
+            Assert.True(upright == model.localRotation);
+            TestApp.NoErrors();
+        }
 
         Assert.Equal(forward, forward.Select(s => Tap("Next Stage")).ToArray());
         Assert.False(Usable("Next Stage"));
@@ -49,15 +66,24 @@ public class LaunchTests
         TestApp.NoErrors();
     }
 
+    static string[] MenuButtons() { return GameObject.Find("animation_menu").transform.Cast<Transform>().Select(t => t.name).ToArray(); }
+
     [Fact]
-    public void ThePodMovesOutOnNextAndBackOnTheFollowingPress()
+    public void ThePodsMenuHoldsEachStageButtonOnceAndThePodMovesOutOnNextAndBackOnPrevious()
     {
         OpenLaunchVehicle("P-POD");
+        string[] buttons = { "btn_Reset", "btn_Previous Stage", "btn_Next Stage", "btn_close" };
+        Assert.Equal(buttons, MenuButtons());
         Transform pod = GameObject.Find("PPOD_model").transform;
         Tap("Next Stage");
         Assert.Equal(-0.95f, pod.localPosition.x, 2);
-        Tap("Next Stage");
+        Tap("Previous Stage");
         Assert.Equal(0f, pod.localPosition.x, 2);
+        Assert.True(Usable("Next Stage"));
+
+        TestApp.Tap("btn_back");
+        TestApp.Tap("P-POD");
+        Assert.Equal(buttons, MenuButtons());
         TestApp.NoErrors();
     }
 }

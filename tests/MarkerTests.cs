@@ -19,6 +19,8 @@ public class MarkerTests
         Assert.All(new[] { "s3d_defaultTarget", "s3d_mavenTarget", "s3d_odysseyTarget", "s3d_mroTarget", "s3d_descentTarget", "s3d_roverTarget" },
             t => Assert.True(Tracker(t).enabled));
         Assert.Equal("Pick By Marker", GameObject.Find("title_model").GetComponent<Text>().text);
+        // No model yet: the scene menu, with the animation menu's opener, is hidden.
+        Assert.Equal(0, GameObject.Find("scene_menu").GetComponent<CanvasGroup>().alpha);
 
         Tracker("s3d_mroTarget").Report(TrackableBehaviour.Status.TRACKED);
         Engine.Frames(3);

@@ -2,6 +2,7 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
+using Vuforia;
 using Xunit;
 
 public class ViewerTests
@@ -47,6 +48,23 @@ public class ViewerTests
         TestApp.Tap("scale_menu/btn_close");
         Assert.Equal("scene_menu", Globals.Instance.currFooterMenu);
         Assert.Equal(0, GameObject.Find("scale_menu").GetComponent<CanvasGroup>().alpha);
+        TestApp.NoErrors();
+    }
+
+    [Fact]
+    public void SkyCranesVisionSensorPulsesWhileItIsViewed()
+    {
+        TestApp.Start();
+        TestApp.Tap("btn_selectspacecraft");
+        TestApp.Tap("Mars");
+        TestApp.Tap("Sky Crane");
+        Assert.Equal(0, GameObject.Find("btn_animationMenu").GetComponent<CanvasGroup>().alpha);
+        GameObject.Find("s3d_defaultTarget").GetComponent<TrackableBehaviour>().Report(TrackableBehaviour.Status.TRACKED);
+        Engine.Frames(20 * 3);
+        Transform sensor = GameObject.Find("Descent_model").transform.Find("_root_001");
+        Assert.Equal(1f, sensor.localScale.z);
+        Assert.InRange(sensor.GetChild(0).localScale.z, 0.9f, 1.1f);
+        Assert.NotEqual(1f, sensor.GetChild(0).localScale.z);
         TestApp.NoErrors();
     }
 

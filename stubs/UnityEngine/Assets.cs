@@ -140,8 +140,9 @@ namespace UnityEngine
 
         public Object mainAsset { get { return assets.FirstOrDefault(); } }
         public string[] GetAllAssetNames() { return assets.Select(a => a.name).ToArray(); }
-        public bool Contains(string name) { return assets.Any(a => a.name == name); }
-        public Object LoadAsset(string name) { return assets.FirstOrDefault(a => a.name == name); }
+        // As the engine's, the lookups ignore case.
+        public bool Contains(string name) { return LoadAsset(name) != null; }
+        public Object LoadAsset(string name) { return assets.FirstOrDefault(a => string.Equals(a.name, name, StringComparison.OrdinalIgnoreCase)); }
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }
 
