@@ -511,8 +511,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Offers the Reset button of the animation menu once the clip that is starting has played
-	/// out.
+	/// Lights the Reset button's label once the clip that is starting has played out. Whether
+	/// Reset is usable is the stage code's: disableAnimationButtons and enableRocketAnimButtons.
 	/// </summary>
 	public IEnumerator displayResetButton() {
 		yield return null;
@@ -526,13 +526,12 @@ public partial class S3D_buildlist : MonoBehaviour {
 		setResetButton(false);
 	}
 
-	// The Reset button's label is a Text, dimmed while the button is not usable.
+	// The Reset button's label is a Text: lit or dimmed.
 	void setResetButton(bool usable) {
 		Transform resetBtn = animPanelBtnList == null ? null : animPanelBtnList.Find("btn_Reset");
 		if (resetBtn == null) {
 			return;
 		}
-		((Button)resetBtn.GetComponent("Button")).interactable = usable;
 		((Text)resetBtn.FindChild("wrapper").FindChild("img_wrapper").Find("Text").GetComponent("Text")).color = usable ? activeColor : inactiveColor;
 	}
 

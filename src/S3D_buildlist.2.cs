@@ -90,11 +90,13 @@ public partial class S3D_buildlist : MonoBehaviour
                     {
                          // VISIBILITY SENSOR
                          GameObject currModelGO;
-                         // In manual mode the model sits under manualMode_R; otherwise it sits
-                         // under the tracked default target. The lookup must match the active
-                         // parent.
+                         // In manual mode the model sits under manualMode_R, in pick mode under its
+                         // own descent target; otherwise it sits under the tracked default target.
+                         // The lookup must match the active parent.
                          if(Globals.Instance.isManualMode)
                               currModelGO = manualMode_R.transform.Find(Globals.Instance.currModel).gameObject;
+                         else if(Globals.Instance.isPickMode)
+                              currModelGO = descentTarget.transform.Find(Globals.Instance.currModel).gameObject;
                          else
                               currModelGO = defaultTarget.transform.Find(Globals.Instance.currModel).gameObject;
                          

@@ -237,8 +237,9 @@ public partial class S3D_buildlist : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Makes a texture of the given size for an icon's SVG document, cleared to clearColor. The SVG
-	/// renderer draws the document over it.
+	/// A plain stand-in for the SVG plug-in's rendering, which is not among these files (the icons
+	/// are empty placeholders): makes a texture of the given size for an icon's SVG document,
+	/// cleared to clearColor. Nothing draws the document over it.
 	/// </summary>
 	public Texture2D DrawSVG(string svgDocument, int width, int height, Color clearColor, bool antialiased)
 	{

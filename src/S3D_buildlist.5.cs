@@ -11,6 +11,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 	public void setupPickByMarker(){
 		Debug.Log ("====== setupPickByMarker()");
+		// Picking starts with no model selected.
+		Globals.Instance.selectedSpacecraftName = null;
 		// The four panels are hidden through their CanvasGroup. Alpha 0 alone would still let them
 		// catch touches, so interactable and blocksRaycasts are turned off as well.
 		sceneInfo.GetComponent<CanvasGroup> ().alpha = 0;
@@ -362,10 +364,9 @@ public partial class S3D_buildlist : MonoBehaviour {
 			if ( modelLoaded.name == "Rover_model") {
 				modelLoaded.transform.SetParent (roverTarget.transform.FindChild ("rover_wrapper").transform);
 				GameObject tempthing = roverTarget.transform.FindChild ("rover_wrapper").transform.FindChild ("Rover_model").gameObject;
-				// The rover is duplicated. The clone keeps the rover target, and the original
-				// moves to the default target's wrapper; the rename after the move replaces
-				// nothing, since the object already has that name.
-				Instantiate (tempthing);
+				// The rover is duplicated. The clone, named as the original, keeps the rover
+				// target, and the original moves to the default target's wrapper.
+				Instantiate (tempthing, tempthing.transform.parent).name = "Rover_model";
 				tempthing.transform.SetParent (defaultTarget.transform.FindChild ("rover_wrapper").transform);
 				tempthing = defaultTarget.transform.FindChild ("rover_wrapper").transform.FindChild ("Rover_model").gameObject;
 				tempthing.name = "Rover_model";

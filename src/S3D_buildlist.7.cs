@@ -721,10 +721,11 @@ public partial class S3D_buildlist : MonoBehaviour {
 					} else {
 						prefabShadow.transform.localRotation = prefabShadow.transform.parent.transform.parent.localRotation;
 					}
-				}else{
+				}else if (prefabShadow.transform.parent != null) {
 					Debug.Log ("#######  A prefabShadow.transform.localRotation: " + prefabShadow.transform.localRotation.eulerAngles + "  -- prefabShadow.transform.parent.localRotation: " + prefabShadow.transform.parent.localRotation.eulerAngles);
 					// Same left-multiply as the SWOT branch, so the previous shadow rotation is
-					// kept with the parent's rotation removed from it.
+					// kept with the parent's rotation removed from it. A shadow left without a
+					// parent (the MER's) has no parent rotation to remove.
 					prefabShadow.transform.localRotation = Quaternion.Inverse(prefabShadow.transform.parent.localRotation) * prefabShadow.transform.localRotation;
 					Debug.Log ("#######  B prefabShadow.transform.localRotation: " + prefabShadow.transform.localRotation.eulerAngles + "  -- prefabShadow.transform.parent.localRotation: " + prefabShadow.transform.parent.localRotation.eulerAngles);
 				}

@@ -126,8 +126,6 @@ public class RoverAnimationTests
         Engine.Frames(8 * 20);
         Assert.False(clips.isPlaying);
         Assert.InRange(open.color.a, -0.05f, 0.02f);
-        // setLighting's last branch turns the shadow by its parent's rotation, and the MER's
-        // shadow has no parent: that step throws, as it would in the engine.
-        Assert.All(Engine.Errors, e => Assert.Contains("setLighting", e.StackTrace));
+        TestApp.NoErrors();
     }
 }

@@ -16,11 +16,16 @@ public class LaunchTests
         Engine.Frames(3);
     }
 
-    // Taps a stage button and lets the stage's clips, fades and button timers run out.
+    // Taps a stage button and lets the stage's clips, fades and button timers run out. Reset is
+    // held with the other buttons until the stage's timer hands them back.
     static int Tap(string button)
     {
         GameObject.Find("btn_" + button).GetComponent<Button>().Press();
-        Engine.Frames(20 * 25);
+        for (int frame = 0; frame < 20 * 25; frame++)
+        {
+            Engine.Frame();
+            Assert.False(Usable("Reset") && !Usable("Previous Stage"));
+        }
         return Globals.Instance.currRocketStage;
     }
 
@@ -63,6 +68,7 @@ public class LaunchTests
         Assert.Equal(reset, Tap("Reset"));
         Assert.False(Usable("Reset"));
         Assert.True(Usable("Next Stage"));
+        Assert.Equal(forward[0], Tap("Next Stage"));
         TestApp.NoErrors();
     }
 

@@ -8,12 +8,25 @@ public class MarkerTests
 {
     static TrackableBehaviour Tracker(string target) { return GameObject.Find(target).GetComponent<TrackableBehaviour>(); }
 
-    [Fact]
-    public void PickByMarkerLoadsTheFoundTargetsModelAndReturnsToPickingWhenLost()
+    static void StartPicking()
     {
         TestApp.Start();
         TestApp.Tap("btn_selectspacecraft");
         TestApp.Tap("Pick By Marker");
+    }
+
+    [Fact]
+    public void PickByMarkerLoadsTheFoundTargetsModelAndReturnsToPickingWhenLost()
+    {
+        // A spacecraft viewed before picking leaves no model selected.
+        TestApp.Start();
+        TestApp.Tap("btn_selectspacecraft");
+        TestApp.Tap("Mars");
+        TestApp.Tap("MRO");
+        TestApp.Tap("btn_back");
+        TestApp.Tap("btn_returnhome");
+        TestApp.Tap("Pick By Marker");
+        Engine.Frames(10);
         Assert.True(Globals.Instance.isPickMode);
         Assert.Equal("Scene", Globals.Instance.currMode);
         Assert.All(new[] { "s3d_defaultTarget", "s3d_mavenTarget", "s3d_odysseyTarget", "s3d_mroTarget", "s3d_descentTarget", "s3d_roverTarget" },
@@ -34,5 +47,32 @@ public class MarkerTests
         Assert.Null(GameObject.Find("s3d_mroTarget").transform.Find("MRO_model"));
         Assert.Equal(0, GameObject.Find("scene_menu").GetComponent<CanvasGroup>().alpha);
         Assert.True(Globals.Instance.isPickMode);
+        Engine.Frames(10);
+        TestApp.NoErrors();
+    }
+
+    [Fact]
+    public void SkyCraneAndCuriosityShowOnTheirOwnMarkers()
+    {
+        StartPicking();
+        Tracker("s3d_descentTarget").Report(TrackableBehaviour.Status.TRACKED);
+        Engine.Frames(20);
+        Transform sensor = GameObject.Find("s3d_descentTarget").transform.Find("Descent_model/_root_001");
+        Assert.NotEqual(1f, sensor.GetChild(0).localScale.z);
+        Tracker("s3d_descentTarget").Report(TrackableBehaviour.Status.NOT_FOUND);
+        Engine.Frames(2);
+        TestApp.NoErrors();
+
+        Tracker("s3d_roverTarget").Report(TrackableBehaviour.Status.TRACKED);
+        Engine.Frames(3);
+        Transform wrapper = GameObject.Find("s3d_roverTarget").transform.Find("rover_wrapper");
+        Assert.Equal(new[] { "Rover_model" }, wrapper.Cast<Transform>().Select(t => t.name));
+        TestApp.Tap("btn_Arm");
+        Assert.True(Globals.Instance.roverArmOut);
+        Assert.True(wrapper.Find("Rover_model").GetComponent<Animation>().IsPlaying("arm"));
+        Tracker("s3d_roverTarget").Report(TrackableBehaviour.Status.NOT_FOUND);
+        Engine.Frames(2);
+        Assert.Equal(0, wrapper.childCount);
+        TestApp.NoErrors();
     }
 }

@@ -38,6 +38,10 @@ namespace UnityEngine
         {
             return Engine.Clone(original, null);
         }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Engine.Clone(original, parent);
+        }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object copy = Engine.Clone(original, null);
