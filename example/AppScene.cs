@@ -173,6 +173,8 @@ public static class AppScene
         GameObject hFooter = Ui("main_menu/nav_panel/footer_H", CG);
         Ui("main_menu/nav_panel/footer_H/btn_selectspacecraft_2/Text", TXT);
         Ui("main_menu/btn_info", BTN);
+        Ui("main_menu/LORVAVEX_logo", RT);
+        Ui("main_menu/btn_help", RT);
 
         GameObject selectMenu = Ui("select_spacecraft", CG, typeof(Menu));
         Ui("select_spacecraft/select_panel/Header", RT);
@@ -214,11 +216,23 @@ public static class AppScene
         Ui("generic_scene/mer_message", TXT);
         GameObject flash = Ui("generic_scene/screen_flash", CG, IMG);
         GameObject camImage = Ui("generic_scene/camera_image", typeof(RawImage));
+        GameObject infoScreen = Ui("info_screen", CG, typeof(Menu));
         Ui("info_screen/info_panel", CG);
         Ui("info_screen/info_panel/Header/background/info_title", TXT);
         Ui("info_screen/info_panel/Header/background/btn_returntoscene/Image", IMG);
+        Ui("info_screen/info_panel/Header/background/btn_returnhome/Image", RT);
         Ui("info_screen/info_panel/info_mask", typeof(ScrollRect));
         GameObject infoInner = Ui("info_screen/info_panel/info_mask/info_inner_panel", typeof(VerticalLayoutGroup));
+
+        // The help panel's titles and texts, which the small-screen layout sizes.
+        Ui("help_panel/Header/background/btn_returnhome/Image", RT);
+        foreach (string title in new[] { "help_title", "moreInfo_title" })
+            Ui("help_panel/Header/background/" + title + "/Text", TXT);
+        for (int i = 1; i <= 6; i++) Ui("help_panel/help_panel_inner/Text_" + i, TXT);
+        foreach (string label in new[] { "getStarted/txt_started", "explore/txt_explore", "pick/txt_pick", "settings/txt_settings", "animations/txt_animations", "learnMore/txt_learnMore" })
+            Ui("help_panel/help_panel_inner/label_" + label, TXT);
+        foreach (string text in new[] { "Text_about", "Text_credits", "label_about/txt_about", "label_credits/txt_credits" })
+            Ui("help_panel/about_subPanel/" + text, TXT);
 
         GameObject mainBrain = Root("MainBrain");
         Root("TrackableList", typeof(TrackableList));
@@ -247,6 +261,7 @@ public static class AppScene
         // Only the home menu shows at first.
         selectMenu.GetComponent<Menu>().IsOpen = false;
         genericScene.GetComponent<Menu>().IsOpen = false;
+        infoScreen.GetComponent<Menu>().IsOpen = false;
 
         // The buttons' onClick calls, as the scene's inspector sets them.
         Menu selectSpacecraft = selectMenu.GetComponent<Menu>();
@@ -261,15 +276,17 @@ public static class AppScene
             () => brain.activateFooterMenuTimer(scaleMenu), brain.resetScaleButtonAlpha);
         On("scene_menu/btn_animationMenu", () => brain.setCurrMenu(animMenu), () => brain.setCurrFooterMenu("animation_menu"),
             () => brain.activateFooterMenuTimer(animMenu));
-        foreach (string close in new[] { "scale_menu/btn_close", "animation_menu/btn_close" })
-            On(close, brain.hideScaleMenu, () => brain.setCurrMenu(sceneMenu), () => brain.setCurrFooterMenu("scene_menu"),
-                () => brain.activateFooterMenuTimer(sceneMenu));
+        Action backToSceneMenu = () => { brain.setCurrMenu(sceneMenu); brain.setCurrFooterMenu("scene_menu"); brain.activateFooterMenuTimer(sceneMenu); };
+        On("scale_menu/btn_close", brain.hideScaleMenu, backToSceneMenu);
+        On("animation_menu/btn_close", () => brain.hideFooterMenu(animMenu), backToSceneMenu);
         On("scale_menu/btn_scaleUp", brain.scaleUp);
         On("scale_menu/btn_scaleDown", brain.scaleDown);
         On("scene_menu/btn_flip", brain.flipModel);
         On("scene_menu/btn_screenshot", GameObject.Find("btn_screenshot").GetComponent<screenCapture>().SaveSnapshot);
-        On("Header/background/info_model", brain.displayInformation);
-        On("info_panel/Header/background/btn_returntoscene", brain.hideInformation);
+        Menu info = infoScreen.GetComponent<Menu>(), scene = genericScene.GetComponent<Menu>(), home = mainMenu.GetComponent<Menu>();
+        On("Header/background/info_model", brain.displayInformation, () => MenuManager.Instance.CurrentMenu = info);
+        On("info_panel/Header/background/btn_returntoscene", brain.hideInformation, () => MenuManager.Instance.CurrentMenu = scene);
+        On("info_panel/Header/background/btn_returnhome", brain.setHomeMode, () => MenuManager.Instance.CurrentMenu = home);
         On("main_menu/nav_panel/footer_V/btn_getMarker", brain.markerOptionTextCtrl);
         foreach (string options in new[] { "btn_markerOptions", "btn_markerOptions_2" })
         {

@@ -32,6 +32,33 @@ public class StartTests
     }
 
     [Fact]
+    public void ASmallScreenLaysOutTheHomeScreenForPortraitAndThenForLandscape()
+    {
+        Screen.width = 768;
+        Screen.height = 1024;
+        try
+        {
+            TestApp.Start();
+            TestApp.NoErrors();
+            Assert.Equal(40, GameObject.Find("btn_help").GetComponent<RectTransform>().sizeDelta.x);
+            TestApp.Tap("btn_getMarker");
+            Assert.Equal(20, GameObject.Find("btn_markerOptions_2/btn_emailMarker/Text").GetComponent<UnityEngine.UI.Text>().fontSize);
+
+            Screen.orientation = ScreenOrientation.LandscapeLeft;
+            Engine.Frames(2);
+            Assert.Equal(0, GameObject.Find("footer_V").GetComponent<CanvasGroup>().alpha);
+            Assert.Equal(1, GameObject.Find("footer_H").GetComponent<CanvasGroup>().alpha);
+            TestApp.NoErrors();
+        }
+        finally
+        {
+            Screen.width = 1080;
+            Screen.height = 1920;
+            Screen.orientation = ScreenOrientation.Portrait;
+        }
+    }
+
+    [Fact]
     public void TheFirstStartDeletesStoredBundlesLaterStartsKeepThemAndTheDeviceIdStays()
     {
         string persistent = Directory.CreateTempSubdirectory("app-test").FullName;

@@ -88,6 +88,7 @@ public class ViewerTests
 
         TestApp.Tap("animation_menu/btn_close");
         Assert.Equal("scene_menu", Globals.Instance.currFooterMenu);
+        Assert.Equal(0, GameObject.Find("animation_menu").GetComponent<RectTransform>().sizeDelta.y);
         Text label = GameObject.Find("btn_flip").transform.Find("wrapper/Text").GetComponent<Text>();
         Assert.Equal(1f, label.color.a);
         Engine.Frames(20 * 8);
@@ -95,15 +96,28 @@ public class ViewerTests
         TestApp.NoErrors();
     }
 
+    static Menu MenuOf(string name) { return GameObject.Find(name).GetComponent<Menu>(); }
+
     [Fact]
-    public void InformationScrollsToTheTopWhenShown()
+    public void InformationOpensScrolledToTheTopAndClosesBackToTheViewerOrHome()
     {
         OpenMro();
+        Assert.False(MenuOf("info_screen").IsOpen);
         ScrollRect scroll = GameObject.Find("info_mask").GetComponent<ScrollRect>();
         scroll.verticalNormalizedPosition = 0.3f;
         TestApp.Tap("info_model");
+        Assert.True(MenuOf("info_screen").IsOpen);
         Assert.Equal(1, scroll.verticalNormalizedPosition);
         TestApp.Tap("btn_returntoscene");
+        Assert.False(MenuOf("info_screen").IsOpen);
+        Assert.Same(MenuOf("generic_scene"), MenuManager.Instance.CurrentMenu);
+        Assert.True(MenuOf("generic_scene").IsOpen);
+
+        TestApp.Tap("info_model");
+        TestApp.Tap("info_panel/Header/background/btn_returnhome");
+        Assert.Equal("Home", Globals.Instance.currMode);
+        Assert.False(MenuOf("info_screen").IsOpen);
+        Assert.Same(MenuOf("main_menu"), MenuManager.Instance.CurrentMenu);
         TestApp.NoErrors();
     }
 
