@@ -59,7 +59,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 		// Set before the clip starts, so other code reads this clip's length and name as soon as
 		// clipIsPlaying is true.
-		Globals.Instance.currClipLength = animat.clip.length;
+		Globals.Instance.currClipLength = animat["stage_2"].length;
 
 		Globals.Instance.currAnimClip = "stage_2";
 		clipIsPlaying = true;
@@ -170,6 +170,7 @@ public partial class S3D_buildlist : MonoBehaviour {
             solid_9.SetActive(true);
 
             stage_1.transform.Find("Delta_Liquid Thruster").gameObject.SetActive(false);
+            addOncetoIgnoreChildrenList("Delta_Liquid Thruster");
             matInt = 0f;
         }
         else
@@ -183,10 +184,8 @@ public partial class S3D_buildlist : MonoBehaviour {
                 // !ReverseCustomAnim is always false inside this branch, so the model turns the
                 // reverse way.
                 StartCoroutine(rotateRocketModelAboutLocalY(go.transform.parent.gameObject, duration*0.8f, 20f, 10f, !ReverseCustomAnim));
-                // This loop runs until matInt reaches duration, not 1. Each frame adds
-                // deltaTime/duration, so it takes about duration * duration seconds. For example,
-                // duration 2 gives about 4 s.
-                while(matInt < duration)
+                // Each frame adds deltaTime/duration, so alpha reaches 1 after duration seconds.
+                while(matInt < 1f)
                 {
                     matInt += Time.deltaTime/duration;
 
@@ -201,7 +200,7 @@ public partial class S3D_buildlist : MonoBehaviour {
                     yield return null;
                 }
 
-                if(matInt >= duration)
+                if(matInt >= 1f)
                 {
                     Debug.Log("----DIIH_Stage2_FadeOut... Anim ENDED  -ReverseCustomAnim: " + ReverseCustomAnim);
 

@@ -300,7 +300,7 @@ public partial class S3D_buildlist : MonoBehaviour {
                 removeAllfromIgnoreChildrenList ("2nd_stage_centaur" );
                 removeAllfromIgnoreChildrenList ("fairing_left" );
                 removeAllfromIgnoreChildrenList ("fairing_right" );
-                removeAllfromIgnoreChildrenList ("Centaur Thruster" );
+                addOncetoIgnoreChildrenList ("Centaur Thruster" );
 
                 addOncetoIgnoreChildrenList ("Atlas Thruster" );
                 addOncetoIgnoreChildrenList ("Thruster" );

@@ -197,7 +197,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 				yield return null; 
 			}
 
-			if (matInt >= duration && rocket_anim3_out == true && resetRocketAnim==true) {
+			if (matInt >= 1f && rocket_anim3_out == true && resetRocketAnim==true) {
 				matInt = duration;
 				rocket_anim3_out = false;
 				resetRocketAnim = true;
@@ -224,7 +224,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 			}
 
-			else if (matInt >= duration && rocket_anim3_out == true &&  resetRocketAnim == false) {
+			else if (matInt >= 1f && rocket_anim3_out == true &&  resetRocketAnim == false) {
 				Debug.Log ("----DIIH_Stage2_FadeOut... Anim ENDED  -ReverseCustomAnim: "+ReverseCustomAnim);
 
 				matInt = 1f;

@@ -127,14 +127,12 @@ public partial class S3D_buildlist : MonoBehaviour
 			rocket_anim1b_available = true;
 
 
-			// The length is read from the clip currently assigned to `animat`, which is not
-			// necessarily "stage_2".
-			Globals.Instance.currClipLength = animat.clip.length;
+			Globals.Instance.currClipLength = animat["stage_2"].length;
 			Globals.Instance.currAnimClip = "stage_2";
 
 			animat ["stage_2"].time = 0;
-			// Playing at half speed makes the clip take twice its stated length, yet the waits
-			// below use the unscaled length.
+			// Playing at half speed makes the clip take twice its stated length; the wait below
+			// divides by the speed.
 			animat["stage_2"].speed = 0.5f;
 
 			animat.Play ("stage_2");
@@ -146,16 +144,15 @@ public partial class S3D_buildlist : MonoBehaviour
 			StartCoroutine (fadeSingleParticleSystem (DIIH_root.transform.Find ("stage_01").Find ("solid_01").Find ("Delta_solid_01 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
 			StartCoroutine (fadeSingleParticleSystem (DIIH_root.transform.Find ("stage_01").Find ("solid_02").Find ("Delta_solid_02 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
 			StartCoroutine (fadeSingleParticleSystem (DIIH_root.transform.Find ("stage_01").Find ("solid_03").Find ("Delta_solid_03 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
-			yield return new WaitForSeconds (animat["stage_2"].length);
+			yield return new WaitForSeconds (animat["stage_2"].length / animat["stage_2"].speed);
 			
 			StartCoroutine (DII_Stage2_FadeOut (DII_Root, animat["stage_2"].length));
 		}
 	}
 
 	/// <summary>
-	/// Fades the three solid boosters. In reverse, alpha counts up from 0 until it reaches
-	/// `duration`, so a duration of 2 leaves the alpha above 1 for part of the run. Going forward,
-	/// alpha falls from 1 to 0.01.
+	/// Fades the three solid boosters. In reverse, alpha counts up from 0 to 1 over `duration`
+	/// seconds. Going forward, alpha falls from 1 to 0.01.
 	/// </summary>
 	public IEnumerator DII_Stage2_FadeOut (GameObject go, float duration)
 	{
@@ -199,9 +196,7 @@ public partial class S3D_buildlist : MonoBehaviour
 		
 		if (ReverseCustomAnim) {
 			
-			// A duration of zero or less skips this loop, because matInt_1 starts at 0 and is
-			// never below it.
-			while (matInt_1 < duration) {
+			while (matInt_1 < 1f) {
 				matInt_1 += Time.deltaTime / duration;
 				fadeOutColor = new Vector4 (0.8f, 0.8f, 0.8f, matInt_1);
 
@@ -219,7 +214,7 @@ public partial class S3D_buildlist : MonoBehaviour
 
 			// Reset chain: after this fade the code finishes the unwind by calling
 			// DII_Stage1ParticleControlREV at speed 3, so the rotation here is cut to 1 s.
-			if (matInt_1 >= duration && rocket_anim1_out && resetRocketAnim) {
+			if (matInt_1 >= 1f && rocket_anim1_out && resetRocketAnim) {
 				Debug.Log("###----DII_Stage2_FadeOut AAAA ... Anim ENDED  -ReverseCustomAnim: " + ReverseCustomAnim);
 				matInt_1 = 1f;
 				fadeOutColor = new Vector4 (0.8f, 0.8f, 0.8f, matInt_1);
@@ -264,7 +259,7 @@ public partial class S3D_buildlist : MonoBehaviour
 				StartCoroutine (DII_Stage1ParticleControlREV (go.transform.parent.gameObject, 3));		
 
 				
-			}	else if (matInt_1 >= duration && rocket_anim1_out && !resetRocketAnim) {
+			}	else if (matInt_1 >= 1f && rocket_anim1_out && !resetRocketAnim) {
 				Debug.Log ("----DII_Stage1_FadeOut BBBB ... Anim ENDED  -ReverseCustomAnim: " + ReverseCustomAnim);
 				StartCoroutine (rocketAnimButtonResetTimer (rotationTime, false));
 				StartCoroutine (rotateRocketModelAboutLocalY (go.transform.parent.gameObject, rotationTime, 20f, 10f, false));
@@ -400,8 +395,7 @@ public partial class S3D_buildlist : MonoBehaviour
 		Color fadeOutColor;
 		if (ReverseCustomAnim) {
 			Debug.Log ("DII-2 -- matInt_1: " + matInt_1 + " -- duration" + duration + " -- matInt_1: " + matInt_1);
-			// With duration above 1, alpha goes past 1 before the loop ends.
-			while (matInt_1 < duration) {
+			while (matInt_1 < 1f) {
 				matInt_1 += Time.deltaTime / duration;
 				fadeOutColor = new Vector4 (0.8f, 0.8f, 0.8f, matInt_1);
 				stage1_mat.color = fadeOutColor;
@@ -412,7 +406,7 @@ public partial class S3D_buildlist : MonoBehaviour
 			
 			// During a reset the chain goes on: stage_1 plays backwards at triple speed and the
 			// boosters fade in over a third of its length, so the two finish together.
-			if (matInt_1 >= duration && rocket_anim3_out && resetRocketAnim) {
+			if (matInt_1 >= 1f && rocket_anim3_out && resetRocketAnim) {
 				Debug.Log ("----DII_Stage1_FadeOut... Anim ENDED  -ReverseCustomAnim: " + ReverseCustomAnim);
 				matInt_1 = 1f;
 				fadeOutColor = new Vector4 (0.8f, 0.8f, 0.8f, matInt_1);
@@ -437,7 +431,7 @@ public partial class S3D_buildlist : MonoBehaviour
 				GameObject currModel = GameObject.Find (Globals.Instance.currModel);
 				StartCoroutine (RocketShadowCtrl (currModel));
 				StartCoroutine (DII_Stage2_FadeOut (DII_Root, animat["stage_1"].length/3f));	
-			} else if (matInt_1 >= duration && rocket_anim3_out && !resetRocketAnim) {
+			} else if (matInt_1 >= 1f && rocket_anim3_out && !resetRocketAnim) {
 				Debug.Log ("----DII_Stage1_FadeOut... Anim ENDED  -ReverseCustomAnim: " + ReverseCustomAnim);
 				enableRocketAnimButtons (!ReverseCustomAnim, animPanelBtnList);
 

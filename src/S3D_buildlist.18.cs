@@ -44,10 +44,9 @@ public partial class S3D_buildlist: MonoBehaviour {
 		Color fadeOutColor;
 
 		if(ReverseCustomAnim){
-			// The loop runs until alpha reaches duration, not 1. With duration 2 and a 60 fps
-			// frame rate, alpha climbs by about 0.0083 per frame and needs about 240 frames. Alpha
-			// values above 1 are clamped by rendering.
-			while (matInt < duration)
+			// The loop runs until alpha reaches 1. With duration 2 and a 60 fps frame rate, alpha
+			// climbs by about 0.0083 per frame and needs about 120 frames.
+			while (matInt < 1f)
 	        {
 	            matInt += (Time.deltaTime / duration);	
 				fadeOutColor = new Color(0.8f, 0.8f, 0.8f, matInt);
@@ -60,7 +59,7 @@ public partial class S3D_buildlist: MonoBehaviour {
 		   	// If neither branch matches, for example when rocket_anim4_out is false, the fade ends
 		   	// with no state change, and the fairings stay visible at whatever alpha the loop
 		   	// reached.
-		   	if(matInt >= duration && rocket_anim4_out && resetRocketAnim){
+		   	if(matInt >= 1f && rocket_anim4_out && resetRocketAnim){
 				Debug.Log("----DII_Stage1_FadeOut... Anim ENDED  -ReverseCustomAnim: "+ReverseCustomAnim);
 				// This is the reset chain. It rewinds the stage_2 clip at speed -3 and hands off
 				// to DII_Stage3_FadeOut with a third of the clip length, so the next stage fades
@@ -91,7 +90,7 @@ public partial class S3D_buildlist: MonoBehaviour {
 		   		Debug.Log("44444444--DII_Stage2_FadeOut");
 				StartCoroutine(DII_Stage3_FadeOut(DII_Root, animat["stage_2"].length / 3.0f));
 				Globals.Instance.currRocketStage = 2;
-			} else if(matInt >= duration && rocket_anim4_out && !resetRocketAnim){
+			} else if(matInt >= 1f && rocket_anim4_out && !resetRocketAnim){
 				Debug.Log("----DII_Stage1_FadeOut... Anim ENDED  -ReverseCustomAnim: "+ReverseCustomAnim);
 				StartCoroutine(rocketAnimButtonResetTimer(3f, false));
 				StartCoroutine(rotateRocketModelAboutLocalY(go.transform.parent.gameObject, 3f, 40f, 30, false));
@@ -388,9 +387,8 @@ public partial class S3D_buildlist: MonoBehaviour {
 		Color fadeOutColor;
 
 		if(ReverseCustomAnim){
-			// The reverse loop is bounded by duration, as in DII_Stage4_FadeOut, so alpha
-			// overshoots 1 whenever duration is greater than 1.
-			while (matInt < duration)
+			// The reverse loop ends when alpha reaches 1, as in DII_Stage4_FadeOut.
+			while (matInt < 1f)
 	        {
 	            matInt += (Time.deltaTime / duration);
 				fadeOutColor = new Color(0.64f, 0.64f, 0.64f, matInt);
@@ -399,7 +397,7 @@ public partial class S3D_buildlist: MonoBehaviour {
 				stage2C_mat.color = fadeOutColor;
 	            yield return null;	
 	        }
-		   	if(matInt >= duration && rocket_anim3_out && resetRocketAnim){
+		   	if(matInt >= 1f && rocket_anim3_out && resetRocketAnim){
 				Debug.Log("LLLL");
 				StartCoroutine(rotateRocketModelAboutLocalY(go.transform.parent.gameObject, animat["stage_2"].length, 28f, 18f, !ReverseCustomAnim));
 		        go.transform.Find("stage_02").transform.Find("thruster_stage_02").gameObject.SetActive(false);
@@ -453,7 +451,7 @@ public partial class S3D_buildlist: MonoBehaviour {
                 Debug.Log("MMMM");
                 disableAnimationButtons(animPanelBtnList);
 				StartCoroutine(PXL_Stage2_FadeOut(PXL_Root, animat["stage_2"].length/3.0f));
-			} else if(matInt >= duration && rocket_anim3_out && !resetRocketAnim){
+			} else if(matInt >= 1f && rocket_anim3_out && !resetRocketAnim){
                 Debug.Log("####aaaaaaaaa####");
 				float rotationTime = 3.0f;
 				StartCoroutine(rocketAnimButtonResetTimer(rotationTime, !ReverseCustomAnim));

@@ -39,11 +39,9 @@ public partial class S3D_buildlist : MonoBehaviour {
             float rotationTime = 3f;
             StartCoroutine (rocketAnimButtonResetTimer (rotationTime, !ReverseCustomAnim));
             StartCoroutine (rotateRocketModelAboutLocalY (go.transform.parent.gameObject, rotationTime, 40,28, !ReverseCustomAnim));
-            // matInt_1 counts up from 0 by Time.deltaTime / duration per frame, so this loop ends
-            // when it reaches duration, not 1. With duration 2 the alpha passes 1 after 2 seconds
-            // but the loop keeps going for about 4 seconds in all; with duration 0.5 it stops near
-            // alpha 0.5.
-            while (matInt_1 < duration) {
+            // matInt_1 counts up from 0 by Time.deltaTime / duration per frame, so the alpha
+            // reaches 1 after duration seconds.
+            while (matInt_1 < 1f) {
                 matInt_1 += Time.deltaTime / duration;
                 Color fadeOutColor = new Color (0.64f, 0.64f, 0.64f, matInt_1);
                 fL_stage3A_mat.color = fadeOutColor;
@@ -57,7 +55,7 @@ public partial class S3D_buildlist : MonoBehaviour {
             ;
             // Only the branch whose flags match does anything. If rocket_anim2_out is false, the
             // fairings stay visible and no button or stage state is changed.
-            if (matInt_1 >= duration && rocket_anim2_out && !resetRocketAnim){
+            if (matInt_1 >= 1f && rocket_anim2_out && !resetRocketAnim){
 
                 matInt_1 = 1f;
 
@@ -77,7 +75,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 
                 
 
-            }else if (matInt_1 >= duration && rocket_anim2_out && resetRocketAnim){
+            }else if (matInt_1 >= 1f && rocket_anim2_out && resetRocketAnim){
                 
                 matInt_1 = 1f;
                 Color fadeOutColor = new Color (0.64f, 0.64f, 0.64f, matInt_1);
@@ -356,10 +354,7 @@ public partial class S3D_buildlist : MonoBehaviour {
             
             
                 
-            // Same issue as in Stage 4: the fade loop above ends on 1, not on duration. So this
-            // check passes only when duration is 1 or less, or when the last step overshoots far
-            // enough.
-            if (matInt_1 >= duration && rocket_anim2_out && resetRocketAnim){
+            if (matInt_1 >= 1f && rocket_anim2_out && resetRocketAnim){
                 
                 matInt_1 = 1f;
                 Color fadeOutColor = new Color (0.8f, 0.8f, 0.8f, matInt_1);
@@ -408,7 +403,7 @@ public partial class S3D_buildlist : MonoBehaviour {
                 Globals.Instance.currRocketStage = 1;
                 
                 
-            }else if (matInt_1 >= duration && rocket_anim2_out && !resetRocketAnim){
+            }else if (matInt_1 >= 1f && rocket_anim2_out && !resetRocketAnim){
                 
                 matInt_1 = 1f;
                 Color fadeOutColor = new Color (0.8f, 0.8f, 0.8f, matInt_1);
@@ -440,6 +435,7 @@ public partial class S3D_buildlist : MonoBehaviour {
                 // This 0.3 s wait matches the length of the fan fade, so the fans are shown again
                 // only after the fade has started.
                 yield return new WaitForSeconds(0.3f);
+                stage_1.transform.Find ("thruster_fan_1").gameObject.SetActive (true);
                 removeAllfromIgnoreChildrenList("thruster_fan_1");                
                 stage_1.transform.Find ("thruster_fan_2").gameObject.SetActive (true);
                 removeAllfromIgnoreChildrenList("thruster_fan_2");                

@@ -121,9 +121,9 @@ public partial class S3D_buildlist : MonoBehaviour {
 		PS.startColor = new Color (PS.startColor.r, PS.startColor.g, PS.startColor.b, 1.0f);
 		ParticleSystem.ColorOverLifetimeModule lifetimeColModule = PS.colorOverLifetime;
 		Gradient tempGradient = PS.colorOverLifetime.color.gradient;
-		// The gradient read here is a copy, and the module is never assigned back, so these keys
-		// do not reach the particle system.
+		// The gradient read here is a copy, so it is assigned back to the module.
 		tempGradient.SetKeys (PS.colorOverLifetime.color.gradient.colorKeys, alphaKeyArray);
+		lifetimeColModule.color = tempGradient;
 	}
 
 
@@ -325,9 +325,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 
 	public IEnumerator fadeChildren(GameObject go, float startA, float endA, float seconds){
-		// Slot 0 is this object's own material; children without a Renderer leave a null slot, and
-		// only the first numObjectsToFade slots are faded, so a renderless child before a rendered
-		// one shifts which entries get faded.
+		// Slot 0 is this object's own material; the children with a Renderer fill the next slots,
+		// and only the first numObjectsToFade slots are faded.
 		Material[] materialArray = new Material[go.transform.childCount+1];
 
 
@@ -344,9 +343,9 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 		for (int i = 1; i < materialArray.Length; i++) {
 			if (go.transform.GetChild (i - 1).gameObject.GetComponent<Renderer> () != null) {
-				materialArray [i] = go.transform.GetChild (i - 1).gameObject.GetComponent<Renderer> ().materials [0];	
-				tempColor = materialArray [i].color;
-				materialArray [i].color = new Color (tempColor.r, tempColor.g, tempColor.b, startA);
+				materialArray [numObjectsToFade] = go.transform.GetChild (i - 1).gameObject.GetComponent<Renderer> ().materials [0];	
+				tempColor = materialArray [numObjectsToFade].color;
+				materialArray [numObjectsToFade].color = new Color (tempColor.r, tempColor.g, tempColor.b, startA);
 				numObjectsToFade++;
 			} 
 		}

@@ -115,8 +115,8 @@ public partial class S3D_buildlist : MonoBehaviour
         {
 
             // Each step adds shiftVector * 0.05 / duration, so a 4 unit shift over 1.66 s adds
-            // about 0.12 units per step.
-            go.transform.localPosition = go.transform.localPosition + shiftVector * (stepSize / duration);
+            // about 0.12 units per step; the last step adds only what is left.
+            go.transform.localPosition = go.transform.localPosition + shiftVector * (Mathf.Min(stepSize, duration - elapsedTime) / duration);
 
             // Time is counted in fixed steps rather than real frame time, so the whole move takes
             // at least duration seconds of waits.

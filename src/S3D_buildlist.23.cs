@@ -241,14 +241,14 @@ public partial class S3D_buildlist : MonoBehaviour {
                 StartCoroutine(fadeFans(sFan4, 0.78f, 0.349f, sThrusterFadeOut, true));
                 StartCoroutine(fadeFans(sFan5, 0.78f, 0.349f, sThrusterFadeOut, true));
                 GameObject comps = GameObject.Find(Globals.Instance.currModel);
+                Globals.Instance.currRocketStage = 2;
                 // This chains the pad rewind at three times speed. All of its waits are divided by
-                // this 3.0.
+                // this 3.0. It sets the stage to 0.
                 StartCoroutine(ATLASV551_Stage1ParticleControlREV(comps, 3.0f));  //line trails REV
                 StartCoroutine(RocketShadowCtrl(comps));
                 //***** UNCHECK after complete
                 rocketStage1Complete = false;
                 clipIsPlaying = false;
-                Globals.Instance.currRocketStage = 2;
             } else if (matInt_1 >= 1.0f && rocket_anim2_out == true && resetRocketAnim == false) {
                 Debug.Log("***** BBB");
                 Debug.Log("rocket_anim1_out = true;");

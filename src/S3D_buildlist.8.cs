@@ -366,7 +366,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 		// This code physically finds the GameObject because we're going to take an approach 
 		// of moving the child to the next spot.
 		
-		GameObject animationObject = GameObject.Find("animation_menu");
+		GameObject animationObject = animPanelBtnList.gameObject;
 
 
 		for(int i = 0; i < animations.Count; i++){
@@ -495,7 +495,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 			animationPanelBtn.transform.localPosition = new Vector3(0,0,0);
 			
 			Debug.Log ("animationType: "+animationType);
-			if (thisName.Contains("_stage")){
+			if (thisName.Contains("Stage")){
 				animationTransform.GetComponent<ManualOrTraditional>().isManual = false;
 			}else if (animationType == "manual"){
 				animationTransform.GetComponent<ManualOrTraditional>().isManual = true;

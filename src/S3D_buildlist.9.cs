@@ -1043,9 +1043,8 @@ public partial class S3D_buildlist : MonoBehaviour {
                                 Globals.Instance.currAnimClip = "stage_3";
 
                                 clipIsPlaying = true;
-                                // Unlike the other resets, stage_3 here starts at time 0 at -3x
-                                // rather than at its end.
-                                animat["stage_3"].time = 0;
+                                // As in the other resets, stage_3 starts at its end at -3x.
+                                animat["stage_3"].time = animat["stage_3"].length;
                                 animat["stage_3"].speed = -3;
                                 animat.Play("stage_3");
                                 disableAnimationButtons(animPanelBtnList);

@@ -38,7 +38,7 @@ public partial class S3D_buildlist : MonoBehaviour
         Debug.Log("~~~~~~~~~ DIIH_Stage5_FadeOut  --ReverseCustomAnim: " + ReverseCustomAnim + "  --rocket_anim5_out: " + rocket_anim5_out + "  --resetRocketAnim: " + resetRocketAnim);
         if (ReverseCustomAnim)
         {
-            // rotationTime is set here but never read. The rotation call below takes duration.
+            // A reset turns the model in 1 s; otherwise the turn takes duration.
             float rotationTime = duration;
             if (resetRocketAnim)
             {
@@ -48,7 +48,7 @@ public partial class S3D_buildlist : MonoBehaviour
             Debug.Log("--- rocketAnimButtonResetTimer -- aaa");
             // The rotation goes 50 to 40, the inverse of the forward 40 to 50 turn. The last
             // argument is !ReverseCustomAnim, which is false here.
-            StartCoroutine(rotateRocketModelAboutLocalY(go.transform.parent.gameObject, duration, 50, 40, !ReverseCustomAnim));
+            StartCoroutine(rotateRocketModelAboutLocalY(go.transform.parent.gameObject, rotationTime, 50, 40, !ReverseCustomAnim));
             //have FWD PAM Thruster for DII HEAVY turn on with stage 5
             //this takes place when going backward
             StartCoroutine(fadeSingleParticleSystem(go.transform.Find("stage_03").Find("PAM thruster").gameObject, 1, 0, .3f));
@@ -229,9 +229,7 @@ public partial class S3D_buildlist : MonoBehaviour
 
         GradientAlphaKey[] smokePuffsGradient = new GradientAlphaKey[2];
         smokePuffsGradient[0] = new GradientAlphaKey(1f, 0.709f);
-        // This second key has a time of 0.1, which is earlier than the first key's 0.709. Both are
-        // passed to the setter as they are.
-        smokePuffsGradient[1] = new GradientAlphaKey(0f, 0.1f);
+        smokePuffsGradient[1] = new GradientAlphaKey(0f, 1f);
         GradientAlphaKey[] smokeFadingGradient = new GradientAlphaKey[2];
         smokeFadingGradient[0] = new GradientAlphaKey(1f, 0f);
         smokeFadingGradient[1] = new GradientAlphaKey(0f, 1f);

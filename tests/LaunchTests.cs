@@ -17,24 +17,33 @@ public class LaunchTests
     }
 
     // Taps a stage button and lets the stage's clips, fades and button timers run out. Reset is
-    // held with the other buttons until the stage's timer hands them back.
+    // held with the other buttons until the stage's timer hands them back, and no fade drives a
+    // part past opaque.
     static int Tap(string button)
     {
         GameObject.Find("btn_" + button).GetComponent<Button>().Press();
+        return Settle();
+    }
+
+    static int Settle()
+    {
         for (int frame = 0; frame < 20 * 25; frame++)
         {
             Engine.Frame();
             Assert.False(Usable("Reset") && !Usable("Previous Stage"));
         }
+        Assert.All(Model().GetComponentsInChildren<Renderer>(true).SelectMany(r => r.materials), m => Assert.True(m.color.a < 1.1f));
         return Globals.Instance.currRocketStage;
     }
+
+    static GameObject Model() { return GameObject.Find(Globals.Instance.currModel); }
 
     static bool Usable(string button) { return GameObject.Find("btn_" + button).GetComponent<Button>().interactable; }
 
     // Flip turns the vehicle over and back; the Atlas V 551 shows no flip button outside manual
     // mode.
     [Theory]
-    [InlineData("Pegasus XL", new[] { 2, 2, 3, 4, 5 }, new[] { 4, 3 }, 1, true)]
+    [InlineData("Pegasus XL", new[] { 2, 2, 3, 4, 5 }, new[] { 4, 3, 2 }, 1, true)]
     [InlineData("Atlas V 401", new[] { 1, 2, 3 }, new[] { 2, 1 }, 0, true)]
     [InlineData("Atlas V 551", new[] { 1, 2, 3, 4 }, new[] { 3, 2 }, 0, false)]
     [InlineData("Delta II", new[] { 1, 2, 3, 4 }, new[] { 3, 1 }, 0, true)]
@@ -69,6 +78,59 @@ public class LaunchTests
         Assert.False(Usable("Reset"));
         Assert.True(Usable("Next Stage"));
         Assert.Equal(forward[0], Tap("Next Stage"));
+        TestApp.NoErrors();
+    }
+
+    // Reset from a later stage plays the stage's clip back from its end and lands on the pad with
+    // the parts the pad hides still hidden.
+    [Theory]
+    [InlineData("Atlas V 401", 2, null)]
+    [InlineData("Atlas V 551", 2, "Centaur Thruster")]
+    [InlineData("Delta II", 3, null)]
+    public void ResetFromALaterStageRewindsToThePad(string vehicle, int stages, string hiddenOnPad)
+    {
+        OpenLaunchVehicle(vehicle);
+        Transform hidden = Model().GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == hiddenOnPad);
+        Assert.False(hidden?.gameObject.activeSelf ?? false);
+        for (int i = 0; i < stages; i++) Tap("Next Stage");
+
+        GameObject.Find("btn_Reset").GetComponent<Button>().Press();
+        Engine.Frame();
+        Assert.True(Model().GetComponent<Animation>().isPlaying);
+        Assert.Equal(0, Settle());
+        Assert.True(Usable("Next Stage"));
+        Assert.False(hidden?.gameObject.activeSelf ?? false);
+        TestApp.NoErrors();
+    }
+
+    // The second stage's clip plays at half speed: the boosters fade only once it has played.
+    [Fact]
+    public void DeltaIIsBoostersFadeAfterTheHalfSpeedSecondStageClip()
+    {
+        OpenLaunchVehicle("Delta II");
+        Tap("Next Stage");
+        Material booster = Model().transform.Find("_root/stage_01/solid_01").GetComponent<MeshRenderer>().material;
+        GameObject.Find("btn_Next Stage").GetComponent<Button>().Press();
+        for (int frame = 0; frame < 20 * 25 && booster.color.a >= 1f; frame++) Engine.Frame();
+        Assert.True(booster.color.a < 1f);
+        Assert.False(Model().GetComponent<Animation>().IsPlaying("stage_2"));
+        TestApp.NoErrors();
+    }
+
+    // fadeChildren fades each child that has a renderer, whatever children come before it.
+    [Fact]
+    public void FadeChildrenFadesARenderedChildAfterOneWithoutARenderer()
+    {
+        S3D_buildlist brain = TestApp.Start();
+        GameObject part = new GameObject("part");
+        part.AddComponent<MeshRenderer>();
+        new GameObject("empty").transform.SetParent(part.transform);
+        GameObject shell = new GameObject("shell");
+        shell.AddComponent<MeshRenderer>();
+        shell.transform.SetParent(part.transform);
+        brain.StartCoroutine(brain.fadeChildren(part, 1f, 0f, 0.5f));
+        Engine.Frames(20);
+        Assert.Equal(0f, shell.GetComponent<MeshRenderer>().material.color.a);
         TestApp.NoErrors();
     }
 
