@@ -171,6 +171,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 				Debug.Log (">>>>>>>  after substring... model is now: " + model);
 			}
 			Debug.Log ("Pick Mode: " + model);
+			assetName = model.ToLower ();
 			obj = Resources.Load ("Prefabs/" + model) as GameObject;
 		} else {
 			GameObject ButonContainer = GameObject.Find ("scene_menu").transform.FindChild ("btn_manualMode").transform.gameObject;
@@ -219,7 +220,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 			loadingAssetBundle = true;
 			// Polls every 10 ms until the load finishes or reports an error. On error the
-			// coroutine exits with loadingAssetBundle still true and no model placed.
+			// coroutine releases the request and exits with no model placed.
 			while (!assetWWW.isDone && assetWWW.error == null) {
 				Debug.Log ("3333 -DownloadBundleFromServer. www.progress: " + assetWWW.progress);
 				yield return new WaitForSeconds (0.01f);      
@@ -227,6 +228,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 			Debug.Log ("--- ABC 123 ---");
 			if (assetWWW.error != null) {
 				Debug.LogError ("WWW " + assetWWW.url + " download had an error: " + assetWWW.error);
+				loadingAssetBundle = false;
+				assetWWW.Dispose ();
 				yield break;
 			}
 			loadingAssetBundle = false;            
@@ -403,7 +406,9 @@ public partial class S3D_buildlist : MonoBehaviour {
 		}
 		Globals.Instance.selectedSpacecraftName = modelLoaded.name;
 		Debug.Log ("XXXX1: Globals.Instance.selectedSpacecraftName: " + Globals.Instance.selectedSpacecraftName);
-		// Registered on every load, so repeated selections add the callbacks again.
+		// Taken off first, so repeated selections keep one registration each.
+		VuforiaBehaviour.Instance.UnregisterVuforiaStartedCallback(OnVuforiaStarted);
+		VuforiaBehaviour.Instance.UnregisterOnPauseCallback(OnPaused);
 		VuforiaBehaviour.Instance.RegisterVuforiaStartedCallback(OnVuforiaStarted);
 		VuforiaBehaviour.Instance.RegisterOnPauseCallback(OnPaused);
 		setLighting (modelLoaded, prefabShadow);

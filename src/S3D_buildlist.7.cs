@@ -695,9 +695,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 					mainLight.transform.rotation = Quaternion.Euler(new Vector3(50f, 330f, 0f));
 				}
 				
-				// This sets the world rotation, not the local one, from local_rotation. The
-				// target's own rotation is therefore not added on top.
-				modelLoaded.transform.rotation = Quaternion.Euler(jsonObjectToVector3(spacecraftData.GetField("local_rotation")));
+				// local_rotation is relative to the target, so the target's own rotation adds on top.
+				modelLoaded.transform.localRotation = Quaternion.Euler(jsonObjectToVector3(spacecraftData.GetField("local_rotation")));
 				
 				PositionModelForRegularMode (modelLoaded);
 				

@@ -512,20 +512,19 @@ public partial class S3D_buildlist : MonoBehaviour
 
         float tmp = currModel.transform.localScale.x / scaleDefault.x;
 
-        // The down steps land just below each threshold (1.74, 1.49, 1.24) rather than on it. A
-        // scale of 2.0 goes to 1.74, then 1.49, then 1.24, then the default. A scaleUp from 1.24
-        // gives a ratio under 1.25, so it sets 1.25.
+        // The down steps land on the up steps: 2.0 goes to 1.75, then 1.5, then 1.25, then the
+        // default, and a scaleUp from any of them goes one whole step up.
         if(tmp > 2.01f){
             currModel.transform.localScale = new Vector3(scaleDefault.x * 2f, scaleDefault.y * 2f, scaleDefault.z * 2f);
         }else if(tmp > 1.75f){
-            currModel.transform.localScale = new Vector3(scaleDefault.x * 1.74f, scaleDefault.y * 1.74f, scaleDefault.z * 1.74f);
+            currModel.transform.localScale = new Vector3(scaleDefault.x * 1.75f, scaleDefault.y * 1.75f, scaleDefault.z * 1.75f);
             GameObject scaleUpBtn = GameObject.Find("btn_scaleUp");
             Image upBtnImg = scaleUpBtn.transform.FindChild ("wrapper").transform.FindChild ("img_wrapper").transform.FindChild ("Image").GetComponent<Image>();
             upBtnImg.color = new Color(1f, 1f, 1f, 1f);
         }else if(tmp > 1.5f){
-            currModel.transform.localScale = new Vector3(scaleDefault.x * 1.49f, scaleDefault.y * 1.49f, scaleDefault.z * 1.49f);
+            currModel.transform.localScale = new Vector3(scaleDefault.x * 1.5f, scaleDefault.y * 1.5f, scaleDefault.z * 1.5f);
         }else if(tmp > 1.25f){
-            currModel.transform.localScale = new Vector3(scaleDefault.x * 1.24f, scaleDefault.y * 1.24f, scaleDefault.z * 1.24f);
+            currModel.transform.localScale = new Vector3(scaleDefault.x * 1.25f, scaleDefault.y * 1.25f, scaleDefault.z * 1.25f);
         }else{
             currModel.transform.localScale = scaleDefault;
             GameObject scaleDownBtn = GameObject.Find("btn_scaleDown");

@@ -94,8 +94,8 @@ public class TrackableList : MonoBehaviour
 					Debug.Log ("444");
 
 					if (Globals.Instance.modelType == "Launch") {
-						// Requires GenericScene/s3d_defaultTarget/rockets_T/<model> to exist.
-						modelToHide = GameObject.Find ("GenericScene").transform.Find ("s3d_defaultTarget").transform.Find ("rockets_T").transform.Find (currentMod).gameObject;
+						// Looked up under GenericScene/s3d_defaultTarget/rockets_T first, then anywhere.
+						modelToHide = GameObject.Find ("GenericScene").transform.Find ("s3d_defaultTarget").transform.Find ("rockets_T").transform.Find (currentMod)?.gameObject;
 
 						if (modelToHide == null) {
 							Debug.Log ("modelToHide == NULL AAA");
@@ -179,6 +179,9 @@ public class TrackableList : MonoBehaviour
 				eventManager.markerMessageDisplay (false);
 				if (Globals.Instance.currMode == "Scene") {
 					string currentMod = Globals.Instance.selectedSpacecraftName;
+					if (currentMod == null) {
+						return;
+					}
 					if (!currentMod.Contains ("_model")) {
 						currentMod += "_model";
 					}
@@ -187,7 +190,7 @@ public class TrackableList : MonoBehaviour
 						if (GameObject.Find ("GenericScene").transform.Find ("s3d_defaultTarget").transform.Find ("rockets_T").transform.childCount == 0) {
 							Debug.Log ("++++ rockets_T childCount = 0");
 						}
-						modelToHide = GameObject.Find ("GenericScene").transform.Find ("s3d_defaultTarget").transform.Find ("rockets_T").transform.Find (currentMod).gameObject;
+						modelToHide = GameObject.Find ("GenericScene").transform.Find ("s3d_defaultTarget").transform.Find ("rockets_T").transform.Find (currentMod)?.gameObject;
 						if (modelToHide != null) {
 							eventManager.activateChildren (modelToHide, true);
 						}
@@ -286,8 +289,10 @@ public class TrackableList : MonoBehaviour
 		} else {
 			//manualMode
 			string currentMod = string.Empty;
-			// Used as is here, without the _model suffix that the other branches append.
 			currentMod = Globals.Instance.selectedSpacecraftName;
+			if (!currentMod.Contains ("_model")) {
+				currentMod += "_model";
+			}
 			if (!switchedToManualMode) {
 				// Runs once per entry into manual mode; the model must sit under
 				// Manual_Mode_T/Manual_Mode_R.

@@ -51,6 +51,23 @@ public class MarkerTests
         TestApp.NoErrors();
     }
 
+    // Picking starts with no model selected, even while the camera still sees the marker.
+    [Fact]
+    public void PickByMarkerWithAMarkerStillInViewWaitsForAModel()
+    {
+        TestApp.Start();
+        TestApp.Tap("btn_selectspacecraft");
+        TestApp.Tap("Mars");
+        TestApp.Tap("MRO");
+        Tracker("s3d_defaultTarget").Report(TrackableBehaviour.Status.TRACKED);
+        TestApp.Tap("btn_back");
+        TestApp.Tap("btn_returnhome");
+        TestApp.Tap("Pick By Marker");
+        Engine.Frames(3);
+        Assert.Null(Globals.Instance.selectedSpacecraftName);
+        TestApp.NoErrors();
+    }
+
     [Fact]
     public void SkyCraneAndCuriosityShowOnTheirOwnMarkers()
     {

@@ -37,7 +37,12 @@ public class ViewerTests
         Assert.Equal(0.5f, IconColor("btn_scaleUp").a);
         Assert.Equal(1f, IconColor("btn_scaleDown").a);
 
-        float[] down = { 1.74f, 1.49f, 1.24f, 1f, 1f };
+        // A step down and back up again is one whole step each way.
+        TestApp.Tap("btn_scaleDown");
+        TestApp.Tap("btn_scaleUp");
+        Assert.Equal(2f, Model.localScale.x, 3);
+
+        float[] down = { 1.75f, 1.5f, 1.25f, 1f, 1f };
         foreach (float s in down)
         {
             TestApp.Tap("btn_scaleDown");

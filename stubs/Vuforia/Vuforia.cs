@@ -71,6 +71,8 @@ namespace Vuforia
 
         public void RegisterVuforiaStartedCallback(Action callback) { started += callback; }
         public void RegisterOnPauseCallback(Action<bool> callback) { paused += callback; }
+        public void UnregisterVuforiaStartedCallback(Action callback) { started -= callback; }
+        public void UnregisterOnPauseCallback(Action<bool> callback) { paused -= callback; }
         public void Start() { if (started != null) started(); }
         public void Pause(bool isPaused) { if (paused != null) paused(isPaused); }
         public void Clear() { started = null; paused = null; }
