@@ -607,7 +607,9 @@ public partial class S3D_buildlist : MonoBehaviour {
 			if(networkCheckWWW.error != null) {
 				Debug.Log("NetworkCheck failed:  " + networkCheckWWW.error);
 				networkConnected = false;
+				networkCheckWWW.Dispose();
 				yield return false;
+				yield break;
 			} else {
                 htimer--;
                 yield return new WaitForSeconds(0.1f);
@@ -618,6 +620,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 		{
 			Debug.Log("NetworkCheck failed:  " + networkCheckWWW.error);
 			networkConnected = false;
+			networkCheckWWW.Dispose();
 			yield return false;
 			yield break;
 		}
@@ -628,12 +631,14 @@ public partial class S3D_buildlist : MonoBehaviour {
         {
             print("No Network Error, Timer timed out.");
             networkConnected = false;
+            networkCheckWWW.Dispose();
             yield return false;
             yield break;
         }
         // networkConnected is set to true only after this final yield, so it changes one resume
         // later than the true value is yielded, and only when neither an error nor the timeout was
         // seen.
+        networkCheckWWW.Dispose();
         yield return true;
 		networkConnected = true;
 	}

@@ -26,13 +26,12 @@ public partial class S3D_buildlist : MonoBehaviour {
         using (WWW www = new WWW(manifestURL)) {
 				Debug.Log("getRemoteManifest: " + manifestURL);
             while (!www.isDone && downloadTimeoutCounter > 0 ) {
-					// An error seen mid-download loads the local manifest, but the loop keeps
-					// going; if the request later reports done without a cleared error, the else
-					// branch below calls localJson a second time.
+					// An error seen mid-download loads the local manifest once and ends the
+					// request.
 					if (www.error != null) {
 						Debug.Log("ERROR: " + www.error);
 						localJson();
-						yield return false;
+						yield break;
 					} else {
                         yield return new WaitForSeconds(0.1f);
                         downloadTimeoutCounter--;
@@ -174,6 +173,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 		}
 		if (imageWWW.error != null) {	
 			Debug.LogError("WWW " + imageWWW.url + " download had an error: " + imageWWW.error);
+			imageWWW.Dispose ();
 			yield break;			
 		}
 		Debug.Log ("4444 -DownloadBundleFromServer");
@@ -196,6 +196,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 		if (fileFullPath.Length <= baseFullPath.Length || !fileFullPath.StartsWith(baseFullPath, StringComparison.Ordinal))
 		{
 			Debug.LogError("downloadImageFile -- invalid fileName: " + fileName);
+			imageWWW.Dispose ();
 			yield break;
 		}
 		
@@ -211,7 +212,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 			File.Delete(filePath);
 			File.WriteAllBytes( filePath, imageWWW.bytes );
 		}
-		
+		imageWWW.Dispose ();
 	}
 	
 	/// <summary>
@@ -479,9 +480,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 				JSONObject cat = spacecraftName.GetField("category");
 				GameObject litl = listItem.transform.FindChild("title").gameObject;
-				// cat is read again from the same entry; when the category field is missing it is
-				// null and this line throws.
-				litl.transform.GetComponent<Text>().text = cat.str;
+				litl.transform.GetComponent<Text>().text = categoryName;
 
 				JSONObject spDesc = spacecraftName.GetField("category_caption");
 				GameObject desc = listItem.transform.FindChild("description").gameObject;
@@ -597,9 +596,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 				}
 
 
-				// Adds the prefab asset, not the new clone, so every entry in buttonList refers to
-				// the same object.
-				buttonList.Add(listItemPrefab);
+				buttonList.Add(listItem);
 				categories.Add(categoryName, cat);
 			}
 

@@ -78,6 +78,7 @@ public partial class S3D_buildlist : MonoBehaviour
 		//Setup a spacer to allow the last listed item to snap to the top of the list...when it's at the end of its scroll
 		Object prefab = Resources.Load("spacecraft_listitem_filler") as GameObject;
 		GameObject fillerObj = (GameObject)Instantiate (prefab) as GameObject;
+		fillerObj.transform.SetParent(uiPanel.transform);
 
 
 
@@ -225,14 +226,15 @@ public partial class S3D_buildlist : MonoBehaviour
 						    if (System.DateTime.Compare (System.IO.File.GetCreationTime (fullFilePath), dt_manifest) < 0) {
 								string formattedFileSizeManifest = item.GetField ("file_size").str; //in MB
 								downloadBTN.transform.FindChild ("txt_item_size").GetComponent<Text> ().text = formattedFileSizeManifest;
-								// The manifest size is a string such as "12.5 MB". Only the exact
-								// " MB" suffix is stripped before parsing, so "12.5 MB" adds 12.5.
-								// Any other format makes float.Parse throw.
-								downloadAllFilesTotalSize += float.Parse (formattedFileSizeManifest.Replace (" MB", string.Empty));
+								// The manifest size is a string such as "12.5 MB", with a dot
+								// whatever the device's locale. Only the exact " MB" suffix is
+								// stripped before parsing, so "12.5 MB" adds 12.5. Any other format
+								// makes float.Parse throw.
+								downloadAllFilesTotalSize += float.Parse (formattedFileSizeManifest.Replace (" MB", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
 								// Sizes of 0.01 MB or less mark an entry with nothing to download,
 								// so the button stays hidden. The size has still been added to the
 								// category total.
-								if (float.Parse (formattedFileSizeManifest.Replace (" MB", string.Empty)) > 0.01f) {
+								if (float.Parse (formattedFileSizeManifest.Replace (" MB", string.Empty), System.Globalization.CultureInfo.InvariantCulture) > 0.01f) {
 										Debug.Log ("downloadBTN.SetActive(TRUE!!!)");
 										downloadBTN.SetActive (true);
 										newTitle.transform.FindChild ("wrapper").GetComponent<CanvasGroup> ().alpha = 0.4f;
@@ -283,8 +285,8 @@ public partial class S3D_buildlist : MonoBehaviour
 					} else {
 						string formattedFileSize = item.GetField("file_size").str; //in MB
 						downloadBTN.transform.FindChild("txt_item_size").GetComponent<Text>().text = formattedFileSize;
-						downloadAllFilesTotalSize += float.Parse(formattedFileSize.Replace(" MB", string.Empty));
-						if (float.Parse(formattedFileSize.Replace(" MB", string.Empty)) > 0.01f) {
+						downloadAllFilesTotalSize += float.Parse(formattedFileSize.Replace(" MB", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
+						if (float.Parse(formattedFileSize.Replace(" MB", string.Empty), System.Globalization.CultureInfo.InvariantCulture) > 0.01f) {
 								Debug.Log("downloadBTN.SetActive(TRUE!!!)");
 								downloadBTN.SetActive(true);
 
@@ -476,7 +478,7 @@ public partial class S3D_buildlist : MonoBehaviour
 
 		filePath = "file://" + filePath;
 		using (WWW www = new WWW(filePath)) {
-			yield return 0;
+			yield return www;
 			if (www.error != null) {
 				Debug.LogError("File hasn't been downloaded: " + www.error);
 				if (spacecraftList.Contains(modelName)) {

@@ -152,6 +152,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 			if (bundleWww.error != null){
 				Debug.LogError("WWW " + bundleWww.url + " download had an error: " + bundleWww.error);
 				TitleTextGO.transform.GetComponent<Text>().text = titleText;
+				bundleWww.Dispose();
 				yield break;
 			}
 
@@ -165,8 +166,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 				Debug.Log ("Creating path: "+savePath+" to store downloads");
 			}
 			
-			//the file is keyed by the name saveAs
-			string filePath = Application.persistentDataPath + saveToPath  + saveAs + ".unity3d";
+			//the file is keyed by the name of the model being saved
+			string filePath = Application.persistentDataPath + saveToPath  + scName + ".unity3d";
 			
 			//Added V4.7
 			if (System.IO.File.Exists(filePath) == false){
@@ -180,17 +181,19 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 			#region add_to_spacecraft_lists
 
-			if (downloadAllList.ContainsKey(saveAs)){
-				downloadAllList.Remove(saveAs);
+			if (downloadAllList.ContainsKey(scName)){
+				downloadAllList.Remove(scName);
 			}
-			spacecraftList.Add(name);
-			downloadableItemIdx = downloadableSpacecraft.IndexOf(name);
+			spacecraftList.Add(scName);
+			downloadableItemIdx = downloadableSpacecraft.IndexOf(scName);
 			downloadableSpacecraft.RemoveAt(downloadableItemIdx);
 
-			downloadableItemContainer = downloadableSpacecraftListContainer.IndexOf(parent);
+			// The container list runs alongside downloadableSpacecraft.
+			downloadableItemContainer = downloadableItemIdx;
 			downloadableSpacecraftListContainer.RemoveAt(downloadableItemContainer);
 			
 			bundleWww.assetBundle.Unload(true);
+			bundleWww.Dispose();
 
 			TitleTextGO.transform.GetComponent<Text>().text = titleText;
 			DownlloadButtonTrackingList[scName].transform.GetComponent<Button>().interactable = true;

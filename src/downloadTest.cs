@@ -10,9 +10,11 @@ class downloadTest : MonoBehaviour {
 		yield return www;
 		if (www.error == null) {
 			Instantiate(www.assetBundle.mainAsset);
+			www.assetBundle.Unload(false);
 		} else {
 			print("Something went wrong: " + www.error);
 		}
+		www.Dispose();
 	}
 
 }

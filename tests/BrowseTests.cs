@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -180,6 +182,47 @@ public class BrowseTests
         Assert.False(Directory.Exists(Path.Combine(TestApp.Persistent, "SavedPrefabs")));
         Assert.True(juno.Find("btn_download").gameObject.activeSelf);
         Assert.Equal("Juno", TestApp.TextOf(juno, "wrapper/title"));
+        TestApp.NoErrors();
+    }
+
+    // Manifest sizes are written with a dot, whatever the device's decimal separator.
+    [Fact]
+    public void SizesAddUpOnADeviceThatWritesDecimalsWithAComma()
+    {
+        CultureInfo device = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        device.NumberFormat.NumberDecimalSeparator = ",";
+        device.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = device;
+        try
+        {
+            OpenCategory("Planetary");
+            Assert.True(List.Find("Juno").Find("btn_download").gameObject.activeSelf);
+            Assert.Equal("4,2 MB", TestApp.TextOf(GameObject.Find("downloadall_panel").transform, "btn_download/txt_item_size"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = before;
+        }
+        TestApp.NoErrors();
+    }
+
+    // An entry with no category is listed under a category with an empty name.
+    [Fact]
+    public void AnEntryWithNoCategoryIsListedUnderAnEmptyCategory()
+    {
+        string persistent = Directory.CreateTempSubdirectory("app-test").FullName;
+        JsonArray manifest = JsonNode.Parse(File.ReadAllText(Path.Combine(AppScene.FindDataPath(), "Resources", "S3D_Manifest.json"))).AsArray();
+        JsonObject entry = manifest[manifest.Count - 1].DeepClone().AsObject();
+        entry.Remove("category");
+        entry["name"] = "Uncatalogued";
+        manifest.Add(entry);
+        File.WriteAllText(Path.Combine(persistent, "S3D_Manifest.json"), manifest.ToJsonString());
+
+        TestApp.Start(persistent);
+        TestApp.Tap("btn_selectspacecraft");
+        Assert.Equal(7, List.childCount);
+        Assert.Equal("", TestApp.TextOf(List.GetChild(6), "title"));
         TestApp.NoErrors();
     }
 }
