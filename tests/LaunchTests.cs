@@ -75,6 +75,8 @@ public class LaunchTests
         Assert.True(Usable("Next Stage"));
 
         Assert.Equal(reset, Tap("Reset"));
+        // No shown part is left half faded.
+        Assert.All(Model().GetComponentsInChildren<Renderer>().SelectMany(r => r.materials), m => Assert.True(m.color.a < 0.05f || m.color.a > 0.95f));
         Assert.False(Usable("Reset"));
         Assert.True(Usable("Next Stage"));
         Assert.Equal(forward[0], Tap("Next Stage"));
