@@ -188,9 +188,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 			downloadableItemIdx = downloadableSpacecraft.IndexOf(scName);
 			downloadableSpacecraft.RemoveAt(downloadableItemIdx);
 
-			// The container list runs alongside downloadableSpacecraft.
-			downloadableItemContainer = downloadableItemIdx;
-			downloadableSpacecraftListContainer.RemoveAt(downloadableItemContainer);
+			// The container list runs alongside downloadableSpacecraft, as in DownloadAll.
+			downloadableSpacecraftListContainer.RemoveAt(downloadableItemIdx);
 			
 			bundleWww.assetBundle.Unload(true);
 			bundleWww.Dispose();

@@ -105,7 +105,6 @@ public partial class S3D_buildlist : MonoBehaviour {
 	public GameObject markerMessage;
 	public GameObject merMessage;
 	private int downloadableItemIdx = 0;
-	private int downloadableItemContainer;
 	private int selectionIdx = 0;
 	
 	private bool rocketShadowVisible = true;
