@@ -146,7 +146,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 
                 // This overwrites the whole localEulerAngles with axis * newValue. Any rotation
                 // the joint had on the other two axes is reset to zero before the step is applied.
-                node.transform.localEulerAngles = new Vector3(animObj.axis.x, animObj.axis.y, animObj.axis.z) * newValue;
+                node.transform.localEulerAngles = animObj.axis * newValue;
                 Debug.Log(" <>Name: " + Globals.Instance.currManualAnim);
                 Debug.Log(" <>newValue: " + newValue);
                 // "up" steps only while the angle is below the upper limit, or when it is below 1
@@ -340,7 +340,6 @@ public partial class S3D_buildlist : MonoBehaviour {
                     {
                         Debug.Log("STOWDEP!!!");
                         merMessageDisplay(true);
-                        float delay = 0.0f;
                         // At 4x speed each queued clip takes length / 4. The delays below are
                         // summed from those quarter lengths.
                         float animSpeed = 4.0f;
@@ -353,7 +352,6 @@ public partial class S3D_buildlist : MonoBehaviour {
                         animat["turn"].speed = animSpeed;
                         animat["turnB"].speed = animSpeed;
                         AnimationState state;
-                        bool camLock = false;
                         // delayAdj scales every computed wait. At 1.0 it leaves the summed clip
                         // times unchanged.
                         float delayAdj = 1.0f;

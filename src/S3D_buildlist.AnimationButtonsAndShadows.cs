@@ -460,7 +460,6 @@ public partial class S3D_buildlist : MonoBehaviour {
 		for (int i = 0; i < totalChildCount; i++) {
 			GameObject b = root.GetChild(i).gameObject;
 			Color textInActive = new Color (1.0f, 1.0f, 1.0f, 0.5f);
-			Color btnActive = new Color (1.0f,1.0f,1.0f,1.0f);
 			((Button)b.GetComponent("Button")).interactable = false;
 
 				if( b.name.Equals("btn_Reset")) {
@@ -484,8 +483,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 				for (int i = 0; i < totalChildCount; i++) {
 					GameObject b = root.GetChild(i).gameObject;
 						((Button)b.GetComponent("Button")).interactable = true;
-						Color textInActive = new Color (1.0f, 1.0f, 1.0f, 1.0f);
-						((Image)b.transform.FindChild ("wrapper").transform.FindChild ("img_wrapper").transform.Find ("Image").GetComponent ("Image")).color = textInActive;
+						Color btnActive = new Color (1.0f, 1.0f, 1.0f, 1.0f);
+						((Image)b.transform.FindChild ("wrapper").transform.FindChild ("img_wrapper").transform.Find ("Image").GetComponent ("Image")).color = btnActive;
 				}
             } else {
                 merMessageDisplay(false);
@@ -499,7 +498,6 @@ public partial class S3D_buildlist : MonoBehaviour {
 			
 			for (int i = 0; i < totalChildCount; i++) {
 				GameObject b = root.GetChild(i).gameObject;
-				Color textInActive = new Color (1.0f, 1.0f, 1.0f, 0.5f);
 				Color btnActive = new Color (1.0f,1.0f,1.0f,1.0f);
 				((Button)b.GetComponent("Button")).interactable = true;
 				((Image)b.transform.FindChild ("wrapper").transform.FindChild ("img_wrapper").transform.Find ("Image").GetComponent ("Image")).color = btnActive;

@@ -211,8 +211,6 @@ public partial class S3D_buildlist : MonoBehaviour {
 	public void setSingleParticleSystemAlphaColorKeys(GameObject go, GradientAlphaKey [] alphaKeyArray){
 		ParticleSystem PS = go.transform.GetComponent (typeof(ParticleSystem)) as ParticleSystem;
 		ParticleSystem.ColorOverLifetimeModule lifetimeColModule;
-		float alpha = 0.0f;
-		float deltaTime = 0.0f;
 
 
 

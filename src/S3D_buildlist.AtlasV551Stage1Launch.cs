@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Vuforia;
 
-#pragma warning disable 0219
-
 public partial class S3D_buildlist : MonoBehaviour
 {
 	/// <summary>

@@ -141,7 +141,6 @@ public partial class S3D_buildlist : MonoBehaviour {
 
         //************* Setup visuable and invisible first *********
         float matInt_1;
-        float matInt_2;
             //Custom Reverse Animation being used to reverse this anim
         if (ReverseCustomAnim == true) {
             solid_1.SetActive(true);                                      //make all child parts visible for fading in, and remove from ingnore list for particle controller
@@ -157,11 +156,9 @@ public partial class S3D_buildlist : MonoBehaviour {
             removeAllfromIgnoreChildrenList(solid_5.name);
             //*******************
             matInt_1 = 0.0f;
-            matInt_2 = 1.0f;
 	    } else {
             //forward Animation
             matInt_1 = 1.0f;
-            matInt_2 = 0.0f;
         }
 
 

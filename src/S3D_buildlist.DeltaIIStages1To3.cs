@@ -120,8 +120,6 @@ public partial class S3D_buildlist : MonoBehaviour
 		Debug.Log ("*** DIIH_stage2_trigger ***");
 		{
 		
-			float timing = 2.0f;
-
 			disableAnimationButtons (animPanelBtnList);
 
 			rocket_anim1b_available = true;

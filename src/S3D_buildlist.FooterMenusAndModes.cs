@@ -42,9 +42,8 @@ public partial class S3D_buildlist : MonoBehaviour
         // children, limit is -1 and nothing runs. Destroy is deferred to the end of the frame, so
         // GetChild(i) indices stay stable inside the loop.
         int limit = root.childCount - 1;
-        int startNum = 0;
 
-        for (var i = startNum; i < limit; i++) {
+        for (int i = 0; i < limit; i++) {
             Debug.Log ("DestroyFooterMenuChildren: " + root.name + "  -- child to destroy: " + root.GetChild (i).gameObject.name);
             Destroy (root.GetChild (i).gameObject);
         }
@@ -52,14 +51,12 @@ public partial class S3D_buildlist : MonoBehaviour
 
     Vector3 jsonObjectToVector3(JSONObject blob) {
         // The blob must hold at least three numbers, or indexing throws.
-        Vector3 local_offset = new Vector3(blob.list[0].f, blob.list[1].f, blob.list[2].f);
-        return local_offset;
+        return new Vector3(blob.list[0].f, blob.list[1].f, blob.list[2].f);
     }
 
     Vector2 jsonObjectToVector2(JSONObject blob) {
         // The blob must hold at least two numbers.
-        Vector2 pair = new Vector2(blob.list[0].f, blob.list[1].f);
-        return pair;
+        return new Vector2(blob.list[0].f, blob.list[1].f);
     }
 
     public void displayInformation() {
@@ -119,7 +116,7 @@ public partial class S3D_buildlist : MonoBehaviour
         // example, an 800-pixel-high screen gives 76. Wider screens use a fixed 220. In manual
         // mode the chevron sits 75 above the footer, to make room for the manual alert panel.
         if(Screen.width < 1024){
-            float screenHeight = float.Parse(Screen.height.ToString());
+            float screenHeight = Screen.height;
             float newHeight = screenHeight * 0.095f;
             panelDimensions = footerMenu.GetComponent<RectTransform>().sizeDelta;
             panelDimensions[1] = newHeight;
@@ -197,7 +194,7 @@ public partial class S3D_buildlist : MonoBehaviour
         }
 
         if(Screen.width < 1024){
-            float screenHeight = float.Parse(Screen.height.ToString());
+            float screenHeight = Screen.height;
             float newHeight = screenHeight * 0.095f;
             panelDimensions = footerMenu.GetComponent<RectTransform>().sizeDelta;
             panelDimensions[1] = newHeight;

@@ -81,7 +81,7 @@ public partial class S3D_buildlist : MonoBehaviour {
         {
 
             // The header is 9.5% of the screen height. For example, 768 gives a header 72.96 tall.
-            float height = float.Parse(Screen.height.ToString());
+            float height = Screen.height;
             float newHeaderHeight = height * 0.095f;
             headerDimensions = new Vector2(0, newHeaderHeight);
             

@@ -77,7 +77,7 @@ public partial class S3D_buildlist : MonoBehaviour
 
 		//Setup a spacer to allow the last listed item to snap to the top of the list...when it's at the end of its scroll
 		Object prefab = Resources.Load("spacecraft_listitem_filler") as GameObject;
-		GameObject fillerObj = (GameObject)Instantiate (prefab) as GameObject;
+		GameObject fillerObj = (GameObject)Instantiate (prefab);
 		fillerObj.transform.SetParent(uiPanel.transform);
 
 
@@ -96,7 +96,7 @@ public partial class S3D_buildlist : MonoBehaviour
 				// This renames the loaded prefab asset itself. The "(Clone)" suffix is removed at
 				// the next step so the row's name equals the entry name.
 				myPrefab.name = name;
-				GameObject newTitle = (GameObject)Instantiate (myPrefab) as GameObject;
+				GameObject newTitle = (GameObject)Instantiate (myPrefab);
 				BtnPressed btnCtrl = newTitle.GetComponent<BtnPressed>();
 				newTitle.name = newTitle.name.Replace("(Clone)", string.Empty);
 				newTitle.transform.SetParent(uiPanel.transform);
@@ -339,7 +339,7 @@ public partial class S3D_buildlist : MonoBehaviour
 				//trigger media query since building lists is done here in code.  makes it easier to position the items
 				if(Screen.width <= 1024) {
 					//We need new set of dimension to work with list buttons
-					float screenHeight = float.Parse(Screen.height.ToString());
+					float screenHeight = Screen.height;
 					// For example, a 768 px high screen gives a header 72.96 px tall. The
 					// download-all panel below uses the same 9.5%.
 					float headerHeight = screenHeight*0.095f; //9.5% of the ScreenHeight

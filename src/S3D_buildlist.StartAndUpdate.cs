@@ -506,7 +506,7 @@ public partial class S3D_buildlist : MonoBehaviour
                          
                          // The rotation is rebuilt from axis * angle, so any rotation on the other
                          // two axes is reset to zero each frame.
-                         node.transform.localEulerAngles = new Vector3(animObj.axis.x,animObj.axis.y,animObj.axis.z) * axisRotation;
+                         node.transform.localEulerAngles = animObj.axis * axisRotation;
                     }
                }
                else
@@ -607,8 +607,8 @@ public partial class S3D_buildlist : MonoBehaviour
                     // On narrow screens the height scales with the screen: 0.095 * 0.67 is about
                     // 6.4%. For example, 1920 px tall gives 1920 * 0.095 * 0.67 = 122.2. Wider
                     // screens use a fixed 140.
-                    float min = float.Parse(Screen.height.ToString());
-                    panelDefaultHeight = min * 0.095f * 0.67f; 
+                    float screenHeight = Screen.height;
+                    panelDefaultHeight = screenHeight * 0.095f * 0.67f; 
                }
                else
                {
@@ -659,7 +659,7 @@ public partial class S3D_buildlist : MonoBehaviour
           
           // The AR camera's starting position and rotation are kept so the view can be restored
           // later.
-          ARCamInitPositiion = new Vector3(mainCamera.transform.position.x, mainCamera.transform.position.y, mainCamera.transform.position.z);
+          ARCamInitPositiion = mainCamera.transform.position;
           ARCamInitRotation = mainCamera.transform.rotation;
           disableARvideo();
           

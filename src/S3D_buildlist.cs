@@ -338,8 +338,8 @@ public partial class S3D_buildlist : MonoBehaviour {
 		// order LoadAll returns them. If the folder is empty, the list stays empty.
 		foreach (UnityEngine.Object prefab in Resources.LoadAll("Prefabs", typeof(GameObject)))
 		{
-			GameObject foo = (GameObject)prefab;
-			spacecraftList.Add(foo.name);
+			GameObject model = (GameObject)prefab;
+			spacecraftList.Add(model.name);
 		}
 	}
 	
