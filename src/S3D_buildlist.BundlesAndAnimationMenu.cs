@@ -373,8 +373,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 
 		for(int i = 0; i < animations.Count; i++){
 			Debug.Log("AAAAA - i:"+i+" 111");
-			string thisName = string.Empty;
-			thisName = animations[i].GetField("name").str;
+			string thisName = animations[i].GetField("name").str;
 			Debug.Log("AAAAA - i:"+i+" 222");
 			if (thisName == "Stow"){
 				thisName = "Unstow";

@@ -116,7 +116,7 @@ public partial class S3D_buildlist : MonoBehaviour
 	/// </summary>
 	public IEnumerator DII_stage2_trigger_FWD (GameObject go, float duration)
 	{
-		GameObject DIIH_root = go.transform.Find ("_root").gameObject;
+		GameObject DII_root = go.transform.Find ("_root").gameObject;
 		Debug.Log ("*** DIIH_stage2_trigger ***");
 		{
 		
@@ -139,9 +139,9 @@ public partial class S3D_buildlist : MonoBehaviour
 
 			// The booster exhaust fades over 80% of the clip length, so it is gone before the
 			// casing fade starts.
-			StartCoroutine (fadeSingleParticleSystem (DIIH_root.transform.Find ("stage_01").Find ("solid_01").Find ("Delta_solid_01 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
-			StartCoroutine (fadeSingleParticleSystem (DIIH_root.transform.Find ("stage_01").Find ("solid_02").Find ("Delta_solid_02 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
-			StartCoroutine (fadeSingleParticleSystem (DIIH_root.transform.Find ("stage_01").Find ("solid_03").Find ("Delta_solid_03 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
+			StartCoroutine (fadeSingleParticleSystem (DII_root.transform.Find ("stage_01").Find ("solid_01").Find ("Delta_solid_01 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
+			StartCoroutine (fadeSingleParticleSystem (DII_root.transform.Find ("stage_01").Find ("solid_02").Find ("Delta_solid_02 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
+			StartCoroutine (fadeSingleParticleSystem (DII_root.transform.Find ("stage_01").Find ("solid_03").Find ("Delta_solid_03 thruster").gameObject, 1f, 0f, (animat["stage_2"].length*0.8f)));
 			yield return new WaitForSeconds (animat["stage_2"].length / animat["stage_2"].speed);
 			
 			StartCoroutine (DII_Stage2_FadeOut (DII_Root, animat["stage_2"].length));
@@ -155,7 +155,6 @@ public partial class S3D_buildlist : MonoBehaviour
 	public IEnumerator DII_Stage2_FadeOut (GameObject go, float duration)
 	{
 		Debug.Log ("====== DII_Stage2_FadeOut: (" + go.name + ", " + duration + ") ... ReverseCustomAnim: " + ReverseCustomAnim);
-		GameObject DIIH_root = go;
 	
 		GameObject stage_1 = go.transform.Find ("stage_01").gameObject;
 		GameObject solid_1 = stage_1.transform.Find ("solid_01").gameObject;

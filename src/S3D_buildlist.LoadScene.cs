@@ -69,8 +69,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 	public void hideCubeJoints(GameObject modelLoaded) {
 		bool isCached = true;
 		// list of Cube objects to be made invisible  (hiding cube joints)
-		List<string>MerCubeList;
-		MerCubeList = new List<string>();
+		List<string> MerCubeList = new List<string>();
 
 		MerCubeList.Add ("panels_left");
 		MerCubeList.Add ("panels_right");
@@ -95,9 +94,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 		MerCubeList.Add ("Cube");
 
 		Component[] allChildren = modelLoaded.GetComponentsInChildren<Transform>(); 
-		Transform t;
-		foreach (Transform t1 in allChildren) {
-			t = t1;
+		foreach (Transform t in allChildren) {
 			// The isCached flag is always true, so this is a plain test for "Cube" or "cube" in
 			// the name. It only drives logging; the hiding step below runs for every child
 			// regardless.

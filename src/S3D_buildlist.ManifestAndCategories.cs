@@ -433,7 +433,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 				GameObject headerbg = select_bg.transform.FindChild("header_bg").gameObject;
 				GameObject txtHeader = select_bg.transform.FindChild("txt_header").Find("Text").gameObject;
 
-				Image select_header = select_bg.transform.GetComponent<Image>() as Image;
+				Image select_header = select_bg.transform.GetComponent<Image>();
 				select_header.color = Color.black;
 				headerbg.transform.localScale = new Vector3(1f, 0f, 1f);
 				txtHeader.transform.GetComponent<Text>().text = "SELECT SPACECRAFT";
@@ -531,7 +531,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 					// hidden behind the header.
 					listWrapper.GetComponent<RectTransform>().offsetMax = new Vector2(0, -headerHeight); 
 					listRoot = GameObject.Find ("spacecraft_list");
-					VerticalLayoutGroup listVertGroup= listRoot.GetComponent<VerticalLayoutGroup>() as VerticalLayoutGroup;
+					VerticalLayoutGroup listVertGroup= listRoot.GetComponent<VerticalLayoutGroup>();
 					listVertGroup.spacing = 3;
 					
 					//set list element heights

@@ -233,24 +233,24 @@ public partial class S3D_buildlist : MonoBehaviour
 				// manual mode both are hidden.
 				if(!Globals.Instance.isManualMode){
 					Debug.Log ("AAA-1 Flipped SMAP: ");
-					((MeshRenderer)GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("busShadow").transform.GetComponent<MeshRenderer>()).enabled = isFlipped;
-					((MeshRenderer)GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("radarShadow").transform.GetComponent<MeshRenderer>()).enabled = !isFlipped;
+					GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("busShadow").transform.GetComponent<MeshRenderer>().enabled = isFlipped;
+					GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("radarShadow").transform.GetComponent<MeshRenderer>().enabled = !isFlipped;
 				}else {
 					Debug.Log ("AAA-2 Flipped SMAP: ");
-					((MeshRenderer)GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("radarShadow").transform.GetComponent<MeshRenderer>()).enabled = false;
-					((MeshRenderer)GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("busShadow").transform.GetComponent<MeshRenderer>()).enabled = false;
+					GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("radarShadow").transform.GetComponent<MeshRenderer>().enabled = false;
+					GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("busShadow").transform.GetComponent<MeshRenderer>().enabled = false;
 				}
 			} else {
 				Debug.Log ("Flipped SMAP back up: " + isFlipped );
 				Debug.Log ("BBB-1 Flipped SMAP: ");
 				if(!Globals.Instance.isManualMode){
 					Debug.Log ("BBB-1 Flipped SMAP: ");
-					((MeshRenderer)GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("busShadow").transform.GetComponent<MeshRenderer>()).enabled = isFlipped;
-					((MeshRenderer)GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("radarShadow").transform.GetComponent<MeshRenderer>()).enabled = !isFlipped;
+					GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("busShadow").transform.GetComponent<MeshRenderer>().enabled = isFlipped;
+					GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("radarShadow").transform.GetComponent<MeshRenderer>().enabled = !isFlipped;
 				}else {
 					Debug.Log ("BBB-2 Flipped SMAP: ");
-					((MeshRenderer)GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("busShadow").transform.GetComponent<MeshRenderer>()).enabled = false;
-					((MeshRenderer)GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("radarShadow").transform.GetComponent<MeshRenderer>()).enabled = false;
+					GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("busShadow").transform.GetComponent<MeshRenderer>().enabled = false;
+					GameObject.Find (flippedModel).transform.FindChild ("_root").transform.FindChild ("arm_etc").transform.FindChild ("radarShadow").transform.GetComponent<MeshRenderer>().enabled = false;
 				}
 			}
 		} else if (flippedModel == "PPOD_model") {

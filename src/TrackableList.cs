@@ -79,9 +79,7 @@ public class TrackableList : MonoBehaviour
 				}
 
 				if (Globals.Instance.currMode == "Scene") {
-					string currentMod = string.Empty;
-
-					currentMod = Globals.Instance.selectedSpacecraftName;
+					string currentMod = Globals.Instance.selectedSpacecraftName;
 					if (currentMod == null) {
 						Debug.Log (" 111 --------- currentMod == null");
 						return;
@@ -288,8 +286,7 @@ public class TrackableList : MonoBehaviour
 			}//-- ^^ numOfImageTargets != 0
 		} else {
 			//manualMode
-			string currentMod = string.Empty;
-			currentMod = Globals.Instance.selectedSpacecraftName;
+			string currentMod = Globals.Instance.selectedSpacecraftName;
 			if (!currentMod.Contains ("_model")) {
 				currentMod += "_model";
 			}
