@@ -264,7 +264,6 @@ public partial class S3D_buildlist : MonoBehaviour
                               Debug.Log("~~~~~~~~~~~~~ 34567 Update: currAnimation == \"stage_2\" ... about to start  DII_Stage2_FadeOut(DII_Root, "+animat["stage_1"].length+")");
 
                               clipIsPlaying = false;
-                              clipIsPlaying = false;
                          }
                          else if(Globals.Instance.currModel == "ATLAS_V551_model")
                          {
