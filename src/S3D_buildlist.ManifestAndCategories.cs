@@ -104,7 +104,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 						icn = GetCacheSprite(Application.persistentDataPath + "/icons/" + filename);
 						
 						if(icn == null){
-							string url = "https://content.example/server/SC3D/icons/" + filename;
+							string url = eyesBaseURL + "icons/" + filename;
 							Debug.Log ("downloadImageFile(" + url + ", " + filename + ")");
 							StartCoroutine (downloadImageFile(url, filename));
 
@@ -125,7 +125,7 @@ public partial class S3D_buildlist : MonoBehaviour {
 						img = GetCacheSprite(Application.persistentDataPath + "/icons/" + filename);
 
 						if(img == null){
-							string url = "https://content.example/server/SC3D/info/" + filename;
+							string url = eyesBaseURL + "info/" + filename;
 							Debug.Log ("downloadImageFile(" + url + ", " + filename + ")");
 							// Downloads run as separate coroutines and are not awaited, so a
 							// missing image shows up only after it has been saved and loaded

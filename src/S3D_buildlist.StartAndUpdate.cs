@@ -821,7 +821,7 @@ public partial class S3D_buildlist : MonoBehaviour
           /////////////////////////////////////////////
           //Get Remote Manifest Object
           //COROUTINE    
-          string remoteManifestURL = "https://manifest-server.example/server/SC3D/S3D_Manifest.json.5.7"; // PRODUCTION SERVER
+          string remoteManifestURL = "https://manifest-server.example/server/SC3D/S3D_Manifest.json" + ManifestVersionNumber; // PRODUCTION SERVER
           // The manifest is fetched as a coroutine at the end of Start. Start returns without
           // waiting, and the UI references above are already cached when it starts.
           StartCoroutine( getRemoteManifest(remoteManifestURL) );
